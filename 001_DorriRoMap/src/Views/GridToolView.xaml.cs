@@ -1,0 +1,115 @@
+using Prism.Events;
+
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using DorriRo.Core.Events;
+
+namespace DorriRo.Map.Views
+{
+    /// <summary>
+    /// GridToolView.xaml 的交互逻辑
+    /// </summary>
+    public partial class GridToolView : UserControl
+    {
+        public GridToolView()
+        {
+            InitializeComponent();
+        }
+
+        private void ChbShowPoly_Checked(object sender, RoutedEventArgs e)
+        {
+            // Only this handler checks IsLoaded, so setting IsChecked in XAML or during
+            // construction publishes nothing for area polygons, while the other boxes would still
+            // publish.
+            if (this.IsLoaded)
+            {
+                var EventArgs = new EventDataContext();
+                EventArgs.Parameter = "1";
+                EventArgs.SourceModule = "MapModule";
+                // Checked and Unchecked share this handler, so the current state decides show or
+                // hide. IsChecked.Value would throw for the indeterminate state, which these
+                // two-state boxes never reach.
+                if (chbShowPoly.IsChecked.Value)
+                {
+                    EventArgs.Code = Model.Sys.MsgType.MapShowNSPoly;
+                }
+                else
+                {
+                    EventArgs.Code = Model.Sys.MsgType.MapHiddenNSPoly;
+                }
+                // Publishes through the static aggregator in SysStaticCache, which must be set
+                // before any box is clicked.
+                Model.Sys.SysStaticCache.EventAggregator.GetEvent<MapEvent>().Publish(EventArgs);
+            }
+        }
+
+        /// <summary>
+        /// Has no IsLoaded guard, so a change during construction would publish before the view is
+        /// shown.
+        /// </summary>
+        private void ChbShowBlock_Checked(object sender, RoutedEventArgs e)
+        {
+            var EventArgs = new EventDataContext();
+            EventArgs.Parameter = "1";
+            EventArgs.SourceModule = "MapModule";
+            if (chbShowBlock.IsChecked.Value)
+            {
+                EventArgs.Code = Model.Sys.MsgType.MapShowNSBlock;
+            }
+            else
+            {
+                EventArgs.Code = Model.Sys.MsgType.MapHiddenNSBlock;
+            }
+            Model.Sys.SysStaticCache.EventAggregator.GetEvent<MapEvent>().Publish(EventArgs);
+        }
+
+        private void ChbShowGrid_Checked(object sender, RoutedEventArgs e)
+        {
+            var EventArgs = new EventDataContext();
+            EventArgs.Parameter = "1";
+            EventArgs.SourceModule = "MapModule";
+            if (chbShowGrid.IsChecked.Value)
+            {
+                EventArgs.Code = Model.Sys.MsgType.MapShowNSGrid;
+            }
+            else
+            {
+                EventArgs.Code = Model.Sys.MsgType.MapHiddenNSGrid;
+            }
+            Model.Sys.SysStaticCache.EventAggregator.GetEvent<MapEvent>().Publish(EventArgs);
+        }
+
+        private void ChbShowHighBuild_Checked(object sender, RoutedEventArgs e)
+        {
+            var EventArgs = new EventDataContext();
+            EventArgs.Parameter = "1";
+            EventArgs.SourceModule = "MapModule";
+            if (chbShowHighBuild.IsChecked.Value)
+            {
+                EventArgs.Code = Model.Sys.MsgType.MapShowHighBuilding;
+            }
+            else
+            {
+                EventArgs.Code = Model.Sys.MsgType.MapHiddenHighBuilding;
+            }
+            Model.Sys.SysStaticCache.EventAggregator.GetEvent<MapEvent>().Publish(EventArgs);
+        }
+
+        private void ChbShowLowBuild_Checked(object sender, RoutedEventArgs e)
+        {
+            var EventArgs = new EventDataContext();
+            EventArgs.Parameter = "1";
+            EventArgs.SourceModule = "MapModule";
+            if (chbShowLowBuild.IsChecked.Value)
+            {
+                EventArgs.Code = Model.Sys.MsgType.MapShowLowBuilding;
+            }
+            else
+            {
+                EventArgs.Code = Model.Sys.MsgType.MapHiddenLowBuilding;
+            }
+            Model.Sys.SysStaticCache.EventAggregator.GetEvent<MapEvent>().Publish(EventArgs);
+        }
+    }
+}

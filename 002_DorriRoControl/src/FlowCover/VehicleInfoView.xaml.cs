@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media.Animation;
+using DorriRo.Core.Events;
+using DorriRo.Core.ViewModels;
+using DorriRo.Model.Sys;
+
+namespace DorriRo.Control.FlowCover
+{
+    /// <summary>
+    /// VehicleInfoView.xaml 的交互逻辑
+    /// </summary>
+    public partial class VehicleInfoView : UserControl
+    {
+        /// <summary>
+        /// Slot position of this card in its list. MoveTransform advances it by one.
+        /// </summary>
+        public int Index { get; set; }
+        public VehicleInfoView()
+        {
+            InitializeComponent();
+        }
+
+        private void UcVehicleInfo_Loaded(object sender, RoutedEventArgs e)
+        {
+            AddAnimation();
+        }
+
+        /// <summary>
+        /// Slides the card down by one slot of Height + 2. For example, with Height 60 and Index 2
+        /// it animates from 124 to 186, then Index becomes 3. Height must be set explicitly,
+        /// because an auto Height is NaN.
+        /// </summary>
+        public void MoveTransform()
+        {
+            var sb = this.FindResource("flowStoryboard") as Storyboard;
+            var da = sb.Children[0] as DoubleAnimation;
+            da.From = ((Height+2) * Index);
+            da.To = ((Height+2) * (Index + 1));
+            sb.Begin(this);
+            Index++;
+        }
+
+        public void AddAnimation()
+        {
+            var sb = this.FindResource("addStoryboard") as Storyboard;
+            sb.Begin(this);
+        }
+
+        public void RemoveAnimation(Grid parent)
+        {
+            var sb = this.FindResource("removeStoryboard") as Storyboard;
+            // The card leaves the parent only after the out animation finishes, so the animation
+            // stays visible.
+            sb.Completed += delegate (object taget, EventArgs  arg)
+            {
+                parent.Children.Remove(this);
+            };
+            sb.Begin(this);
+        }
+
+        private void UcVehicleInfo_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            var code = new EventDataContext();
+            code.Code = MsgType.ShowVehiclePictureDetail;
+            // This is null when DataContext is not a VehicleInfoViewModel.
+            code.ParameterData = (DataContext as VehicleInfoViewModel);
+            code.SourceModule = "RecordModule";
+            Model.Sys.SysStaticCache.EventAggregator.GetEvent<RecordEvent>().Publish(code);
+        }
+    }
+}

@@ -1,0 +1,102 @@
+using DorriRo.Model.Marker;
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Ink;
+using System.Windows.Media;
+using System.Windows.Media.Animation;
+using System.Windows.Media.Effects;
+using MarkerModel = DorriRo.Model.Marker.TipMarkerModel;
+using Key = System.Windows.Input.Key;
+
+namespace DorriRo.Control.Marker
+{
+    /// <summary>
+    /// TipMaker.xaml 的交互逻辑
+    /// </summary>
+    public partial class TipMaker : UserControl
+    {
+        public MarkerModel Model { get; set; }
+
+        public TipMaker()
+        {
+            InitializeComponent();
+        }
+        private void UserControl_SizeChanged(object sender, SizeChangedEventArgs e)
+        {
+            ChangSize();
+        }
+        /// <summary>
+        /// 改变尺寸大小
+        /// </summary>
+        private void ChangSize()
+        {
+            // Offsets below are set for a 574-wide layout and scaled by vl. For example, Width 287
+            // gives vl 0.5, so left 248 becomes 124.
+            double vl = this.Width / 574;
+
+            string vbg = bg_videoMarker.ImageSource.ToString();
+
+            // The pointer corner is read from the background image URI text. A name that matches
+            // none of these falls back to the left-bottom offsets.
+            if (vbg.ToLower().IndexOf("leftbottom") > 0)
+            {
+                Canvas.SetLeft(Grid_VideoMarker, 248 * vl);
+                Canvas.SetTop(Grid_VideoMarker, 25 * vl);
+            }
+            else if (vbg.ToLower().IndexOf("lefttop")>0)
+            {
+                Canvas.SetLeft(Grid_VideoMarker, 248 * vl);
+                Canvas.SetTop(Grid_VideoMarker, 40 * vl);
+            }
+            else if (vbg.ToLower().IndexOf("rightbottom") > 0)
+            {
+                Canvas.SetLeft(Grid_VideoMarker, 40 * vl);
+                Canvas.SetTop(Grid_VideoMarker, 30 * vl);
+            }
+            else if (vbg.ToLower().IndexOf("righttop") > 0)
+            {
+                Canvas.SetLeft(Grid_VideoMarker, 40 * vl);
+                Canvas.SetTop(Grid_VideoMarker, 45 * vl);
+            }
+            else
+            {
+                Canvas.SetLeft(Grid_VideoMarker, 248 * vl);
+                Canvas.SetTop(Grid_VideoMarker, 25 * vl);
+            }
+            Grid_VideoMarker.Width = 250 * vl;
+            txtMarker.Width = 200 * vl;
+        }
+
+        private void TxtMarker_LostFocus(object sender, RoutedEventArgs e)
+        {
+            InitViewModel();
+            if (Model != null)
+            {
+                Model.IsEditTextBox = true;
+            }
+        }
+
+        private void InitViewModel()
+        {
+            // Model is taken from DataContext only once. If DataContext isn't a TipMarkerModel,
+            // Model stays null and no edit flag is set.
+            if (Model == null)
+            {
+                Model = this.DataContext as MarkerModel;
+            }
+        }
+
+        private void TxtMarker_PreviewKeyUp(object sender, KeyEventArgs e)
+        {
+            //按回车后关闭编辑事件
+            if (e.Key == Key.Return)
+            {
+                // Moving focus to the zero-size box makes txtMarker lose focus, which runs
+                // TxtMarker_LostFocus and flags the note as edited.
+                this.txtFocus.Focus();
+            }
+        }
+    }
+}
