@@ -1,0 +1,12 @@
+namespace DorriRo.Model.Common
+{
+    public enum DialogType
+    {
+        Info,
+        Error,
+        Question,
+        OK,
+        YESNO,
+        OKCancelMessageBox
+    }
+}

@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using Prism.Mvvm;
+
+namespace DorriRo.Model.Dal
+{
+    /// <summary>
+    /// An organisation with its child organisations and users.
+    /// </summary>
+    public class OrganizationInfo : BindableBase
+    {
+        public int ID { get; set; }
+
+        public int ParentID { get; set; }
+
+        public string Name { get; set; }
+
+        public List<OrganizationInfo> ChildOrg { get; set; } = new List<OrganizationInfo>();
+
+        public List<UserInfo> UserList { get; set; } = new List<UserInfo>();
+
+        private bool isExpanded;
+        public bool IsExpanded
+        {
+            get { return isExpanded; }
+            set { SetProperty(ref isExpanded, value); }
+        }
+
+        private bool? isChecked = false;
+        public bool? IsChecked
+        {
+            get { return isChecked; }
+            set { SetProperty(ref isChecked, value); }
+        }
+    }
+}

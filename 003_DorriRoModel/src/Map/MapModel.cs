@@ -1,0 +1,15 @@
+namespace DorriRo.Model.Map
+{
+    /// <summary>
+    /// The base map shown: plain 2D, 2.5D or the LD (satellite) layer.
+    /// </summary>
+    public enum MapModel
+    {
+        Map2D,
+        _2D = Map2D,
+        Map3D,
+        _2_5D = Map3D,
+        MapSatellite,
+        LDMode = MapSatellite
+    }
+}

@@ -1,0 +1,10 @@
+namespace DorriRo.Model.Scenes
+{
+    public enum BuildingScenesMode
+    {
+        Normal,
+        HighBL,
+        Building,
+        LowBL
+    }
+}

@@ -1,0 +1,11 @@
+namespace DorriRo.Model.Sys
+{
+    public enum NotificationType
+    {
+        Info,
+        Succes,
+        Alarm,
+        Question,
+        Error
+    }
+}

@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using Prism.Mvvm;
+
+namespace DorriRo.Model.Video
+{
+    /// <summary>
+    /// A node of the patrol tree: a group (TreeType 0) or a tour of channels.
+    /// </summary>
+    public class GroupTurn : BindableBase
+    {
+        public int ID { get; set; }
+
+        public int ParentID { get; set; }
+
+        public string Name { get; set; }
+
+        public int UserID { get; set; }
+
+        /// <summary>
+        /// 0: a group; otherwise a tour.
+        /// </summary>
+        public int TreeType { get; set; }
+
+        private bool isRunning;
+        public bool IsRunning
+        {
+            get { return isRunning; }
+            set { SetProperty(ref isRunning, value); }
+        }
+
+        public List<GroupTurn> ChildGroup { get; set; } = new List<GroupTurn>();
+    }
+}
