@@ -56,8 +56,8 @@ namespace DorriRo.Control.FlowCover
                 //缩放变换
                 da1.From = da1.To;
                 da4.From = da4.To;
-                da1.To = 0.7 - (this.Index / 10);
-                da4.To = 0.7 - (this.Index / 10);
+                da1.To = 0.7 - (this.Index / 10.0);
+                da4.To = 0.7 - (this.Index / 10.0);
                 // Starting from the previous target keeps the slide continuous. For example, at
                 // Index 1, X goes from 170 to 180 and Y from 30 to 33.
                 da2.From = da2.To;

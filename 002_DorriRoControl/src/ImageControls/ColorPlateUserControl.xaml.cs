@@ -40,7 +40,7 @@ namespace DorriRo.Control.ImageControls
         public static readonly DependencyProperty SelectedBrushProperty =
            DependencyProperty.Register("SelectedBrush",
                typeof(SolidColorBrush),
-               typeof(SolidColorBrush),
+               typeof(ColorPlateUserControl),
                new PropertyMetadata(Brushes.Red, (o, args) =>
                {
                    ColorPlateUserControl colorUc = o as ColorPlateUserControl;
@@ -275,6 +275,12 @@ namespace DorriRo.Control.ImageControls
         /// <param name="e"></param>
         private void ok_Click(object sender, RoutedEventArgs e)
         {
+            // Hands the host the confirmed colour once more, then closes the plate.
+            if (ColorCallBack != null)
+            {
+                ColorCallBack(SelectedBrush.Color);
+            }
+            this.Visibility = Visibility.Collapsed;
         }
 
         /// <summary>
@@ -284,7 +290,7 @@ namespace DorriRo.Control.ImageControls
         /// <param name="e"></param>
         private void cancel_Click(object sender, RoutedEventArgs e)
         {
-           
+            this.Visibility = Visibility.Collapsed;
         }
     }
 }

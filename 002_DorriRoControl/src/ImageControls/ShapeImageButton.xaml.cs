@@ -154,10 +154,19 @@ namespace DorriRo.Control.ImageControls
         }
     }
 
+    /// <summary>
+    /// Maps a ShapeDataEnum to the geometry that its name keys in the dictionary given as the
+    /// parameter; None and unknown names give no geometry.
+    /// </summary>
     public class ShapeTargetConvert : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
+            ResourceDictionary geometries = parameter as ResourceDictionary;
+            if (geometries != null && value is ShapeDataEnum)
+            {
+                return geometries[value.ToString()] as Geometry;
+            }
             return Binding.DoNothing;
         }
 

@@ -39,11 +39,15 @@ namespace DorriRo.Control.RollControl
 
 
         /// <summary>
-        /// Needs at least one child, since Children[0] throws on an empty panel.
+        /// An empty panel has nothing to move, so it is left as it is.
         /// </summary>
         private void ItemPanel_Loaded(object sender, RoutedEventArgs e)
         {
             _translate = new TranslateTransform(0, 0);
+            if (Children.Count == 0)
+            {
+                return;
+            }
             element = Children[0] as FrameworkElement;
             if (element != null)
             {
@@ -231,7 +235,7 @@ namespace DorriRo.Control.RollControl
         /// </summary>
         protected override void OnMouseWheel(MouseWheelEventArgs e)
         {
-            if (CanMouseWheel)
+            if (CanMouseWheel && element != null)
             {
                 if (Orientation == Orientation.Horizontal)
                 {

@@ -97,6 +97,7 @@ namespace DorriRo.Control.SenceLableCammer
         /// </summary>
         protected override void OnClick()
         {
+            base.OnClick();
             ChannelInfo channelInfo = ChannelCache.FindChanInfoByChanNo(ChannNo);
             if (channelInfo == null)
             {
