@@ -45,7 +45,7 @@ namespace DorriRo.Control
         /// <summary>
         /// Handlers receive CricleRoutedEventArgs carrying the old and new angle.
         /// </summary>
-        public event RoutedEventHandler AngleChanged
+        public event EventHandler<CricleRoutedEventArgs> AngleChanged
         {
             add { this.AddHandler(AngleChangedRoutedEvent, value); }
             remove { this.RemoveHandler(AngleChangedRoutedEvent, value); }

@@ -65,7 +65,7 @@ namespace DorriRo.Control.Dialog
 
         private void Init()
         {
-            if (dialogType == DialogType.Question)
+            if (dialogType == DialogType.Question || dialogType == DialogType.YESNO || dialogType == DialogType.OKCancelMessageBox)
             {
                 //按钮
                 this.QuestionButtonVisible = true;

@@ -21,6 +21,11 @@ namespace DorriRo.Log
             Write(message + " " + ex);
         }
 
+        public static void Add(string message, string detail)
+        {
+            Write(message + " " + detail);
+        }
+
         public static void Add(string message, SubTypeEnum subType)
         {
             Write("[" + subType + "] " + message);
