@@ -33,7 +33,7 @@ namespace DorriRo.Control
             {
                 this.SetValue(SelectedItemsProperty, value);
                 if (!this.MultiSelect)
-                    this.SelectedItem = value;
+                    this.SelectedItem = value?.FirstOrDefault();
             }
         }
 

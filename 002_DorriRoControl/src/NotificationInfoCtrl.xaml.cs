@@ -87,6 +87,7 @@ namespace DorriRo.Control
                 string uri = "";
                 switch (info.NotifiyType)
                 {
+                    case NotificationType.Error:
                     case NotificationType.Alarm:
                         uri = "pack://application:,,,/DorriRo.Skin;component/Window/NotifiyAlarm.png";
                         break;

@@ -43,6 +43,7 @@ namespace DorriRo.Control.Common
             {
                 this.CurrentCount = CountDownTime;
                 timer.Start();
+                IsPlaying = true;
             }
         }
 

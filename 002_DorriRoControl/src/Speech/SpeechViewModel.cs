@@ -32,8 +32,7 @@ namespace DorriRo.Control.Speech
         DispatcherTimer timer = null;
         private string speechingTip;
         /// <summary>
-        /// Number of dots appended on the next tick; it is never incremented here, so each tick
-        /// adds the same count.
+        /// Number of dots appended on the next tick; it grows by one each tick.
         /// </summary>
         private int speechingCount = 1;
 
@@ -63,6 +62,7 @@ namespace DorriRo.Control.Speech
                     {
                         SpeechingTip += ".";
                     }
+                    speechingCount++;
                 }
 
             }, Application.Current.Dispatcher);

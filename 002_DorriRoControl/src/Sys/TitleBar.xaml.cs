@@ -28,7 +28,7 @@ namespace DorriRo.Control.Sys
             set { SetValue(ShowTitleProperty, value); }
         }
         public static readonly DependencyProperty ShowTitleProperty =
-            DependencyProperty.Register("ShowTitle", typeof(Visibility), typeof(TitleBar), new PropertyMetadata(null));
+            DependencyProperty.Register("ShowTitle", typeof(Visibility), typeof(TitleBar), new PropertyMetadata(Visibility.Visible));
 
         ImageSourceConverter imgConverter = new ImageSourceConverter();
         private bool bMax = false;

@@ -36,6 +36,16 @@ namespace DorriRo.Control.Sys
         {
             InitializeComponent();
         }
+
+        /// <summary>
+        /// Maximises or restores the main window and announces it, so the icon flips.
+        /// </summary>
+        private void btnMax_Click(object sender, RoutedEventArgs e)
+        {
+            Window win = ControlHelper.FindWindow(this);
+            win.WindowState = win.WindowState == WindowState.Maximized ? WindowState.Normal : WindowState.Maximized;
+            SysStaticCache.EventAggregator.GetEvent<ContainerToModuleEvent>().Publish(new EventDataContext { Code = MsgType.MainWindowMax });
+        }
         
         private void ContainerToModuleEventHandler(EventDataContext arg)
         {

@@ -156,7 +156,7 @@ namespace DorriRo.Control.TimeBar
         /// </summary>
         private void TimeScaleBarCtrl_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            Point point = Mouse.GetPosition(this);
+            Point point = Mouse.GetPosition(gridItemList);
             if (selectBorder == null)
             {
                 selectBorder = new Border();
@@ -338,9 +338,9 @@ namespace DorriRo.Control.TimeBar
                 var totalmin = (StartScale - EndScale).TotalMilliseconds;
                 // The left and right edges are turned into times using the same pixel-to-time
                 // mapping as the hover readout.
-                var moveX = totalmin / gridItemList.ActualWidth * (left - 10);
+                var moveX = totalmin / gridItemList.ActualWidth * left;
                 startTime = StartScale + TimeSpan.FromMilliseconds(-moveX);
-                moveX = totalmin / gridItemList.ActualWidth * (right - 10);
+                moveX = totalmin / gridItemList.ActualWidth * right;
                 endTime = StartScale + TimeSpan.FromMilliseconds(-moveX);
             }
             else
@@ -401,8 +401,11 @@ namespace DorriRo.Control.TimeBar
                     // A value from 1 to 99 sets the bar width to that percentage of the selection
                     // width. For example, 40% of a 200-pixel selection is 80 pixels. Any value of
                     // 0, 100 or higher clears both bars, so reaching 100 ends the download state.
+                    // With no download under way a value from 1 to 99 changes nothing.
                     if (timeBar.DowloadProgress > 0 & timeBar.DowloadProgress < 100)
                     {
+                        if (timeBar.downloadBorder == null)
+                            return;
                         var value = timeBar.selectBorder.Width / 100;
                         timeBar.downloadBorder.Width = timeBar.DowloadProgress * value;
                     }
@@ -438,8 +441,9 @@ namespace DorriRo.Control.TimeBar
         {
             RoutedEventArgs arg = new RoutedEventArgs();
             arg.RoutedEvent = SetProgressEvent;
-            // The slider value is carried in Source, not in a custom args type, so SetProgress
-            // handlers read the value from there.
+            // The slider value is set as the first Source, which makes it the OriginalSource.
+            // RaiseEvent sets Source to this control for the handlers, so SetProgress handlers
+            // read the value from e.OriginalSource.
             arg.Source = videoProgress.Value;
             this.RaiseEvent(arg);
         }

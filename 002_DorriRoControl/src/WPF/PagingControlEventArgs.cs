@@ -22,4 +22,11 @@ namespace DorriRo.Control.WPF
         public int EndIndex { get; set; }
 
     }
+
+    /// <summary>
+    /// 分页控件事件
+    /// </summary>
+    /// <param name="sender"></param>
+    /// <param name="e"></param>
+    public delegate void PagingControlEventHandler(object sender, PagingControlEventArgs e);
 }
