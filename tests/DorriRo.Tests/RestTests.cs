@@ -1,0 +1,128 @@
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using DorriRo.Control.Dialog;
+using DorriRo.Control.Video;
+using DorriRo.Control.WPF;
+using DorriRo.Control.WpfForm;
+using DorriRo.Core.Commands;
+using DorriRo.Core.Events;
+using DorriRo.Core.UtilityMethod;
+using DorriRo.Dal;
+using DorriRo.Model.Sys;
+using DorriRo.Model.Video;
+using Prism.Events;
+using Xunit;
+
+namespace DorriRo.Tests
+{
+    public class RestTests
+    {
+        [Fact]
+        public void ShowTipPublishesAnInfoNotificationByDefault()
+        {
+            var aggregator = new EventAggregator();
+            SysStaticCache.EventAggregator = aggregator;
+            EventDataContext received = null;
+            aggregator.GetEvent<NotificationEvent>().Subscribe(arg => received = arg, ThreadOption.PublisherThread, true);
+
+            TipShowHelper.ShowTip("设备暂不支持");
+
+            Assert.Equal(MsgType.ShowNotificationInfo, received.Code);
+            var info = Assert.IsType<NotificationInfo>(received.ParameterData);
+            Assert.Equal("设备暂不支持", info.NotifiyMsg);
+            Assert.Equal(NotificationType.Info, info.NotifiyType);
+        }
+
+        [Fact]
+        public void PtzButtonsPublishOnlyPtzNamesAndOnlyFromTheMainPanel()
+        {
+            var aggregator = new EventAggregator();
+            EventDataContext received = null;
+            aggregator.GetEvent<VideoModuleEvent>().Subscribe(arg => received = arg, ThreadOption.PublisherThread, true);
+            var model = new PTZControlViewModel { EventAggregator = aggregator };
+
+            model.ButtonCommand.Execute(new CommandDataContext { Parameter = "PTZUp" });
+            Assert.Null(received);
+
+            model.IsMainPTZ = true;
+            model.ButtonCommand.Execute(new CommandDataContext { Parameter = "Speech" });
+            Assert.Null(received);
+            model.ButtonCommand.Execute(new CommandDataContext { Parameter = "PTZUp" });
+            Assert.Equal(MsgType.PTZControl, received.Code);
+            Assert.Equal("PTZUp", received.Parameter);
+            Assert.Equal("VideoModule", received.SourceModule);
+        }
+
+        [Fact]
+        public void BaseWindowCloseCommandSetsDialogResult()
+        {
+            var model = new BaseWindowViewModel();
+            string changed = null;
+            model.PropertyChanged += (s, e) => changed = e.PropertyName;
+
+            model.CloseCommand.Execute(null);
+
+            Assert.True(model.DialogResult);
+            Assert.Equal("DialogResult", changed);
+            Assert.Equal("Fabrikam窗口", model.Title);
+        }
+
+        [Fact]
+        public void ChannelDetailShowsTypeNameWithKeyAndAddressWithPort()
+        {
+            var channel = new ChannelInfo { ChanTypeKey = 2, ChanIP = "10.0.0.8", ChanPort = 8000 };
+            var model = new WinChannelDetailViewModel(channel);
+
+            Assert.Equal(ChanType.dicChanType[2] + "(2)", model.ChannelType);
+            Assert.Equal("10.0.0.8:8000", model.IP);
+
+            channel.ChanTypeKey = 99;
+            Assert.Equal(ChanType.dicChanType[2] + "(2)", model.ChannelType);
+        }
+
+        [Fact]
+        public void RandomCodeIsDigitsOfTheGivenLength()
+        {
+            string code = EncodeHelper.GetRandomCode(6);
+            Assert.Matches("^[0-9]{6}$", code);
+        }
+
+        [Theory]
+        [InlineData(200, "{\"success\":true}", true)]
+        [InlineData(200, "{\"success\":false}", false)]
+        [InlineData(500, "", false)]
+        public void SendMessagePostsPhoneAndTextToTheMessageUrl(int status, string reply, bool expected)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string url = "http://127.0.0.1:" + port + "/api/message/";
+            using (var listener = new HttpListener())
+            {
+                listener.Prefixes.Add(url);
+                listener.Start();
+                string body = null;
+                Task server = Task.Run(() =>
+                {
+                    HttpListenerContext context = listener.GetContext();
+                    body = new StreamReader(context.Request.InputStream).ReadToEnd();
+                    context.Response.StatusCode = status;
+                    byte[] bytes = System.Text.Encoding.UTF8.GetBytes(reply);
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    context.Response.Close();
+                });
+                SysSettings.Current = new SysSettings { MessageUrl = url };
+
+                bool sent = WebAPIDal.Instance.SendMessageCallToAlaramUser("13800000000", "动态密码：123456");
+
+                server.Wait();
+                Assert.Equal(expected, sent);
+                Assert.Contains("13800000000", body);
+                Assert.Contains("动态密码：123456", body);
+            }
+        }
+    }
+}
