@@ -50,15 +50,16 @@ namespace DorriRo.Control.Marker
             this.model = model;
             this.container = container;
 
+            // These values are captured so that closing can put them back; before the controls
+            // are loaded, because loading them writes back through the change handlers.
+            oldAngle = model.LineType;
+            oldDircetion = model.Angle;
+            oldVisibleArea = model.LineWidth;
+
             this.cameraDirect.Angle = model.Angle;
             this.cameraAngle.Angle = model.LineType;
             // Integer division means a LineWidth of 23 shows as 4 on the slider.
             this.cameraVisibleArea.Value = model.LineWidth / 5;
-
-            // These values are captured so that closing can put them back.
-            oldAngle = model.LineType;
-            oldDircetion = model.Angle;
-            oldVisibleArea = model.LineWidth;
         }
 
         private void BtnClosed_Click(object sender, RoutedEventArgs e)

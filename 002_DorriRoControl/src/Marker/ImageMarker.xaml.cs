@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
+using DorriRo.Animation;
 using DorriRo.Core.Module;
 using DorriRo.DataCache;
 using DorriRo.Model.Marker;
@@ -70,14 +71,14 @@ namespace DorriRo.Control.Marker
         {
             fill_ellipse.Visibility = Visibility.Visible;
             // Begin with this control as the containing object so the storyboard's targets are
-            // resolved within this control.
-            storyboard.Begin(this);
+            // resolved within this control; controllable, so StopAnimation can stop it.
+            storyboard.Begin(this, true);
         }
 
         public void StopAnimation()
         {
             fill_ellipse.Visibility = Visibility.Collapsed;
-            storyboard.Stop();
+            storyboard.Stop(this);
         }
 
         #region 动画

@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
+using DorriRo.Animation;
 using DorriRo.Core.Module;
 using DorriRo.DataCache;
 using DorriRo.Model.Marker;

@@ -20,16 +20,17 @@ namespace DorriRo.Control.Marker
         /// </summary>
         public void StartAnimation()
         {
-            // Begin(this) resolves fill_ellipse in this control's name scope. The ellipse repeats
-            // a 1.5 s pulse that grows from 0.2 to full size while fading out.
-            storyboard.Begin(this);
+            // Begin(this, true) resolves fill_ellipse in this control's name scope and keeps the
+            // storyboard controllable for StopAnimation. The ellipse repeats a 1.5 s pulse that
+            // grows from 0.2 to full size while fading out.
+            storyboard.Begin(this, true);
         }
         /// <summary>
         /// 停止动画
         /// </summary>
         public void StopAnimation()
         {
-            storyboard.Stop();
+            storyboard.Stop(this);
         }
     }
 }

@@ -63,7 +63,7 @@ namespace DorriRo.Control.Marker
             MenuItem btn = sender as MenuItem;
             if (btn != null)
             {
-                if (this.Model.MarkerColor != btn.Tag.ToString())
+                if (this.Model.MarkerType.ToString() != btn.Tag.ToString())
                 {
                     // Type tags are "0" to "2". int.Parse throws on a non-numeric tag.
                     this.Model.MarkerType =int.Parse( btn.Tag.ToString());

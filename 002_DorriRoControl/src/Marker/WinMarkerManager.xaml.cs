@@ -8,14 +8,11 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using DorriRo.Common.Enum;
 using DorriRo.Control.Dialog;
-using DorriRo.Control.Util;
 using DorriRo.Control.Windows;
 using DorriRo.Core.Events;
 using DorriRo.Core.Module;
 using DorriRo.DataCache;
-using DorriRo.DataCache.Cache;
 using DorriRo.Log;
 using DorriRo.Model.Common;
 using DorriRo.Model.Map;
@@ -282,7 +279,7 @@ namespace DorriRo.Control.Marker
                     if (info.PX <= 0 || info.PY <= 0)
                     {
                         this.sliderBar.Value = 0;
-                        DialogHelper.ShowFullScreenDialog("所选镜头没有坐标。", DialogType.OK, SysStaticCache.WinVideoMarker, Width: 300, Height: 200);
+                        DialogHelper.ShowFullScreenDialog("所选镜头没有坐标。", DialogType.OK, SysStaticCache.WinVideoMarker, width: 300, height: 200);
                         return;
                     }
                 }
@@ -290,7 +287,7 @@ namespace DorriRo.Control.Marker
                 {
                     //未播放镜头
                     this.sliderBar.Value = 0;
-                    DialogHelper.ShowFullScreenDialog("请选择播放一个镜头", DialogType.OK, SysStaticCache.WinVideoMarker, Width: 300, Height: 200);
+                    DialogHelper.ShowFullScreenDialog("请选择播放一个镜头", DialogType.OK, SysStaticCache.WinVideoMarker, width: 300, height: 200);
                     return;
                 }
 

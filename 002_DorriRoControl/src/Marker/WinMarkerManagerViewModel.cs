@@ -7,8 +7,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using DorriRo.Control.Dialog;
-using DorriRo.Control.MessageBox;
-using DorriRo.Control.ToolWindows;
 using DorriRo.Core.Commands;
 using DorriRo.Core.Events;
 using DorriRo.Core.ViewModels;
@@ -18,9 +16,6 @@ using DorriRo.Model.Common;
 using DorriRo.Model.Marker;
 using DorriRo.Model.Sys;
 using DorriRo.Model.Video;
-using DorriRo.Skin.Model;
-using DorriRo.Skin.ViewModel;
-using static DorriRo.Core.Events.EventClass;
 
 namespace DorriRo.Control.Marker
 {
