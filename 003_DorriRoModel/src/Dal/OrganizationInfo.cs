@@ -31,5 +31,37 @@ namespace DorriRo.Model.Dal
             get { return isChecked; }
             set { SetProperty(ref isChecked, value); }
         }
+
+        /// <summary>
+        /// A copy of this organisation alone: its own empty ChildOrg and UserList, which a search
+        /// fills with the matches only.
+        /// </summary>
+        public object Clone()
+        {
+            return new OrganizationInfo
+            {
+                ID = ID,
+                ParentID = ParentID,
+                Name = Name,
+                IsExpanded = IsExpanded,
+                IsChecked = IsChecked
+            };
+        }
+
+        /// <summary>
+        /// Checks or unchecks every user and child organisation under org, all levels down.
+        /// </summary>
+        public void SetChildCheck(bool isChecked, OrganizationInfo org)
+        {
+            foreach (UserInfo user in org.UserList)
+            {
+                user.IsChecked = isChecked;
+            }
+            foreach (OrganizationInfo child in org.ChildOrg)
+            {
+                child.IsChecked = isChecked;
+                SetChildCheck(isChecked, child);
+            }
+        }
     }
 }

@@ -21,6 +21,11 @@ namespace DorriRo.Model.Video
         /// </summary>
         public int TreeType { get; set; }
 
+        /// <summary>
+        /// A tour's parameter: the seconds each of its cameras is shown.
+        /// </summary>
+        public int Interval { get; set; } = 10;
+
         private bool isRunning;
         public bool IsRunning
         {

@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using DorriRo.Model.Sys;
+using DorriRo.Model.Video;
 using Newtonsoft.Json;
 
 namespace DorriRo.Dal
@@ -54,6 +56,75 @@ namespace DorriRo.Dal
                 data.GroupTurns.RemoveAll(t => removed.Contains(t.ID));
                 Save(data);
                 return true;
+            }
+        }
+
+        /// <summary>
+        /// Writes the patrol group or tour to the data file: one with ID 0 is added under a new ID
+        /// (set on turn), another replaces the one with its ID; false when there is none.
+        /// </summary>
+        public bool SaveGroupTurn(GroupTurn turn)
+        {
+            lock (sync)
+            {
+                PlatformData data = Read();
+                GroupTurn saved;
+                if (turn.ID == 0)
+                {
+                    turn.ID = data.GroupTurns.Select(t => t.ID).DefaultIfEmpty().Max() + 1;
+                    saved = new GroupTurn { ID = turn.ID };
+                    data.GroupTurns.Add(saved);
+                }
+                else
+                {
+                    saved = data.GroupTurns.FirstOrDefault(t => t.ID == turn.ID);
+                    if (saved == null)
+                    {
+                        return false;
+                    }
+                }
+                saved.ParentID = turn.ParentID;
+                saved.Name = turn.Name;
+                saved.UserID = turn.UserID;
+                saved.TreeType = turn.TreeType;
+                saved.Interval = turn.Interval;
+                Save(data);
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Gives each user (other than the owner) a copy of the patrol group with everything under
+        /// it, as a new root of their tree; false when there is no group with this ID.
+        /// </summary>
+        public bool ShareGroupTurn(int id, List<int> userIds)
+        {
+            lock (sync)
+            {
+                PlatformData data = Read();
+                GroupTurn source = data.GroupTurns.FirstOrDefault(t => t.ID == id);
+                if (source == null)
+                {
+                    return false;
+                }
+                int lastId = data.GroupTurns.Max(t => t.ID);
+                foreach (int userId in userIds.Where(u => u != source.UserID).Distinct())
+                {
+                    CopyGroupTurn(data, source, 0, userId, ref lastId);
+                }
+                Save(data);
+                return true;
+            }
+        }
+
+        private static void CopyGroupTurn(PlatformData data, GroupTurn source, int parentId, int userId, ref int lastId)
+        {
+            List<GroupTurn> children = data.GroupTurns.Where(t => t.ParentID == source.ID).ToList();
+            GroupTurn copy = new GroupTurn { ID = ++lastId, ParentID = parentId, Name = source.Name, UserID = userId, TreeType = source.TreeType, Interval = source.Interval };
+            data.GroupTurns.Add(copy);
+            foreach (GroupTurn child in children)
+            {
+                CopyGroupTurn(data, child, copy.ID, userId, ref lastId);
             }
         }
 
