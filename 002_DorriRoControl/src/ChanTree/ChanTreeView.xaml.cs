@@ -1,6 +1,4 @@
-using MahApps.Metro.IconPacks;
 using Prism.Events;
-using Prism.Ioc;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,25 +11,13 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
-using DorriRo.Control.VerticalTabCusTomControls;
 using DorriRo.Core;
-using DorriRo.Core.ContextMenu;
-using DorriRo.Core.Display;
 using DorriRo.Core.Drag;
 using DorriRo.Core.Events;
-using DorriRo.Core.Log;
 using DorriRo.Core.UtilityMethod;
-using DorriRo.Model.App;
-using DorriRo.Model.Communicate;
-using DorriRo.Model.ContextMenu;
-using DorriRo.Model.Control;
-using DorriRo.Model.Display;
-using DorriRo.Model.FileMgr;
-using DorriRo.Model.Log;
 using DorriRo.Model.Sys;
 using DorriRo.Model.Video;
 using DorriRo.Skin;
-using DorriRo.VideoOperate;
 
 namespace DorriRo.Control.ChanTree
 {
@@ -304,6 +290,15 @@ namespace DorriRo.Control.ChanTree
                     Model.SelectChanTreeItem(item.DataContext);
                 }
             }
+        }
+
+        /// <summary>
+        /// Hands the right-click to the view model, which selects the node under the cursor for
+        /// the context menu.
+        /// </summary>
+        private void tvChanTree_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            Model.NodeMouseRightButtonDownCommand.Execute(e);
         }
 
         private void TreeViewItem_RequestBringIntoView(object sender, RequestBringIntoViewEventArgs e)

@@ -1,31 +1,17 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Forms;
-using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Practices.Prism.Commands;
-using DorriRo.Animation;
-using DorriRo.Control.ChanTree.View;
-using DorriRo.Core.UtilityFunction;
 using DorriRo.Core.UtilityMethod;
 using DorriRo.DataCache;
 using DorriRo.Log;
 using DorriRo.Model.Video;
-using DorriRoModel.VideoAnalysis;
 using Application = System.Windows.Application;
 using DragDropEffects = System.Windows.DragDropEffects;
 using Size = System.Windows.Size;
 using TreeView = System.Windows.Controls.TreeView;
 using TreeViewItem = System.Windows.Controls.TreeViewItem;
-using DorriRo.Core.Enums;
-using DorriRo.Control.ChanTree.Model;
-using DorriRo.Core.WindowsMethod;
-using DorriRo.Model.TreeTagInfo;
-using DorriRo.Control.MyMenu;
-using DorriRo.Control.ImagePreview;
 using DorriRo.Dal;
-using DorriRo.Model.ChannelInfo;
-using DorriRo.Control.ChanTree.Tree;
-using DorriRo.DataCache.CachePool;
 
 namespace DorriRo.Control.ChanTree
 {

@@ -3,12 +3,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
-using DorriRo.Control.Popup;
-using DorriRo.Control.Popup.ToolTipP;
-using DorriRo.Control.WatchSlice;
 using DorriRo.Core.Events;
 using DorriRo.DataCache;
-using DorriRo.Model.PTZ;
 using DorriRo.Model.Sys;
 using DorriRo.Model.Video;
 

@@ -12,7 +12,6 @@ using System.Windows.Input;
 using System.Windows.Interactivity;
 using DorriRo.Control.ChanTree.ViewModel;
 using DorriRo.Control.Dialog;
-using DorriRo.Control.Extend.Behavior;
 using DorriRo.Control.Marker;
 using DorriRo.Control.WpfForm;
 using DorriRo.Control.WpfForm.View;

@@ -135,6 +135,15 @@ namespace DorriRo.Control.ChanTree
             }
         }
 
+        /// <summary>
+        /// Hands the right-click to the view model, which selects the node under the cursor for
+        /// the context menu.
+        /// </summary>
+        private void tvTurn_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            viewModel.NodeMouseRightButtonDownCommand.Execute(e);
+        }
+
         #region 拖拽设置
 
         /// <summary>

@@ -41,6 +41,15 @@ namespace DorriRo.Control.ChanTree
             viewModel.SetUserList(userList);
         }
         /// <summary>
+        /// Hands a check box click to the view model, which passes the check on to the node's
+        /// children or clears the previous check.
+        /// </summary>
+        private void CheckBox_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            viewModel.CheckedCommand.Execute(e);
+        }
+
+        /// <summary>
         /// Only hides the search bar; passing true does not show it again once hidden.
         /// </summary>
         public void InitSearch(bool enable)

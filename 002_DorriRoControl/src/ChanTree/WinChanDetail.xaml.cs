@@ -29,7 +29,8 @@ namespace DorriRo.Control.ChanTree
         List<System.Windows.Media.SolidColorBrush> lstBrushes;
         /// <summary>
         /// Shows one channel's details; the channel is also the DataContext, so the bound text
-        /// boxes read its ChanName, ChanNo, ChanID and ChanIP directly.
+        /// boxes read its ChanName, ChanNo, ChanID and ChanIP directly; its type name and map
+        /// coordinate are filled here.
         /// </summary>
         public WinChanDetail(ChannelInfo chan)
         {
@@ -49,6 +50,8 @@ namespace DorriRo.Control.ChanTree
             };
             chanInfo = chan;
             this.DataContext = chan;
+            txtChanType.Text = new WinChanDetailViewModel(chan).ChannelType;
+            txtChanCoordinate.Text = string.Format("{0},{1}", chan.PX, chan.PY);
             // Image and tag loading wait for ContentRendered so the window and its loading panel
             // are on screen before any download starts.
             ContentRendered += (sender, e) =>

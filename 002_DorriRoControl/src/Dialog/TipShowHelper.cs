@@ -6,7 +6,7 @@ namespace DorriRo.Control.Dialog
 {
     public class TipShowHelper
     {
-        public static void ShowTip(string tip, NotificationType tipType)
+        public static void ShowTip(string tip, NotificationType tipType = NotificationType.Info)
         {
             NotificationInfo notifiyInfo = new NotificationInfo();
             notifiyInfo.NotifiyMsg = tip;
