@@ -1,7 +1,7 @@
 using Prism.Events;
 using Prism.Modularity;
 using Prism.Regions;
-using Microsoft.Practices.Unity;
+using Unity;
 using DorriRo.Control;
 using DorriRo.Core.Events;
 using DorriRo.Core.Module;
@@ -37,12 +37,14 @@ namespace DorriRo.Map
         public void Initialize()
         {
             Map = Container.Resolve<MapContainer>();
+            Map.Model.JsInvoker.DisplayType = Model.Map.MapDisplayType.Normal;
             // The view is added only when a region named after ModuleType exists; otherwise Map is
             // resolved but never shown.
             if (RegionManager.Regions.ContainsRegionWithName(ModuleType))
             {
                 RegionManager.AddToRegion(ModuleType, Map);
             }
+            Map.LoadMap();
         }
 
         private void ModuleEventHandler(EventDataContext arg)

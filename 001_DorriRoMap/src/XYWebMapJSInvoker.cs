@@ -7,10 +7,8 @@ using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using System.Windows.Controls.Primitives;
 using System.Windows;
-using DorriRo.Model.Db;
 using System.Windows.Threading;
 using DorriRo.DataCache;
-using DorriRo.DataCache.Mapper;
 
 namespace DorriRo.Map
 {
@@ -88,7 +86,7 @@ namespace DorriRo.Map
         /// <summary>
         /// 当在客户端中需要传多个参数时用到
         /// </summary>
-        public string CallFromCSharp(string jsFunction, object[] param)
+        public string CallFromCSharp(string jsFunction, params object[] param)
         {
             ExecuteScriptAsync(jsFunction, param);
             return string.Empty;
@@ -221,22 +219,22 @@ namespace DorriRo.Map
         {
             switch (command)
             {
-                case Control.MapTools.MapToolsCommand.ZOOM_IN:
+                case Control.MapTools.MapToolsCommand.Up:
                     CallFromCSharp("zoomIn");
                     break;
-                case Control.MapTools.MapToolsCommand.ZOOM_OUT:
+                case Control.MapTools.MapToolsCommand.Down:
                     CallFromCSharp("zoomOut");
                     break;
-                case Control.MapTools.MapToolsCommand.DRAV_LINE:
+                case Control.MapTools.MapToolsCommand.Line:
                     CallFromCSharp("startDrawLine");
                     break;
-                case Control.MapTools.MapToolsCommand.DRAV_POLYGON:
+                case Control.MapTools.MapToolsCommand.Region:
                     CallFromCSharp("drawPolygonChoose");
                     break;
-                case Control.MapTools.MapToolsCommand.RECTANGEL_CHOOSE:
+                case Control.MapTools.MapToolsCommand.Rect:
                     CallFromCSharp("rectangleChoose");
                     break;
-                case Control.MapTools.MapToolsCommand.CIRCLE_CHOOSE:
+                case Control.MapTools.MapToolsCommand.Ellipse:
                     CallFromCSharp("drawCircleChoose");
                     break;
                 default:

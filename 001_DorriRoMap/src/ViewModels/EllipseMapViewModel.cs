@@ -9,6 +9,7 @@ using DorriRo.Core.Commands;
 using DorriRo.Core.Events;
 using DorriRo.Core.ViewModels;
 using DorriRo.DataCache;
+using DorriRo.Model.Map;
 using DorriRo.Model.Sys;
 using DorriRo.Model.Video;
 using Prism.Mvvm;

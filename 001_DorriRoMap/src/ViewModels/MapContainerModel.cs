@@ -321,7 +321,7 @@ namespace DorriRo.Map.ViewModels
             // pixels.
             FrameworkElement frame = (FrameworkElement)container.Parent;
             Window win = frame.Parent as Window;
-            Point point = container.PointToScreen(container.TranslatePoint(new Point(0, 0), win));
+            Point point = win.PointToScreen(container.TranslatePoint(new Point(0, 0), win));
             var rect = new System.Windows.Int32Rect((int)point.X, (int)point.Y, (int)container.browser.ActualWidth, (int)container.browser.ActualHeight);
             // Each capture overwrites the same file under the default image path.
             ScreenHelper.cutScreen(rect).Save(SysConsts.DefaultImagePath + "MapCapture.jpg");
@@ -376,14 +376,12 @@ namespace DorriRo.Map.ViewModels
             }
             else if (e.CmdType == WebMapCallbackType.RectangleChoose)
             {
-                // Args is expected as "lon1,lat1|lon2,lat2"; both indexes are read before the
-                // length check, so a value with no '|' throws here rather than being skipped
-                // below.
+                // Args is expected as "lon1,lat1|lon2,lat2"; a value with no '|' is skipped.
                 string[] locArry = e.Args.Split('|');
-                string[] loc1 = locArry[0].Split(',');
-                string[] loc2 = locArry[1].Split(',');
                 if (locArry.Length == 2)
                 {
+                    string[] loc1 = locArry[0].Split(',');
+                    string[] loc2 = locArry[1].Split(',');
                     // Corners are passed crossed: second longitude first, first latitude before
                     // second, e.g. "10,20|30,40" gives (30, 10, 20, 40). Keep this pairing when
                     // changing either side.

@@ -10,6 +10,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using CefSharp.Wpf;
+using DorriRo.Core.Commands;
 using DorriRo.Core.Events;
 using DorriRo.Model.Map;
 using DorriRo.Model.Sys;
@@ -32,6 +33,10 @@ namespace DorriRo.Map.Views
         public EllipseMapContainer()
         {
             InitializeComponent();
+            // The view model tells the buttons apart by the sending button's name.
+            btnGun.CommandParameter = new CommandDataContext { SourceControl = btnGun };
+            btnBall.CommandParameter = new CommandDataContext { SourceControl = btnBall };
+            btnCar.CommandParameter = new CommandDataContext { SourceControl = btnCar };
 
             var isInDesignMode = DesignerProperties.GetIsInDesignMode(this);
 
@@ -41,7 +46,7 @@ namespace DorriRo.Map.Views
 
             // The page is not loaded here; browser.Load runs only when MainWindowLoaded arrives
             // after InitEventAggregator has subscribed.
-            Model.Address = "http://mapserver.example:6200/WebMap.html";
+            Model.Address = SysSettings.Current.MiniMapPageUrl;
             Model.WebBrowser = browser;//把地图传给界面
 
             InitMap();

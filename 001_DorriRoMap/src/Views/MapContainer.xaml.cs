@@ -72,7 +72,7 @@ namespace DorriRo.Map.Views
             Model = new MapContainerModel(eventAggregator, this);
             this.DataContext = Model;
 
-            Model.Address = "http://10.101.34.1:6200/PrilenorMap.html";
+            Model.Address = SysSettings.Current.MapPageUrl;
             Model.WebBrowser = browser;
 
             browser.MenuHandler = new MenuHandler();
@@ -182,7 +182,7 @@ namespace DorriRo.Map.Views
                 // The button's x:Name must match a MapToolsCommand member exactly; unmatched names
                 // are ignored.
                 string cmd = btn.Name;
-                MapToolsCommand btnCmd = MapToolsCommand.None;
+                MapToolsCommand btnCmd = MapToolsCommand.Nomal;
                 if (Enum.TryParse<MapToolsCommand>(cmd, out btnCmd))
                 {
                     Model.JsInvoker.MapToolsMode(btnCmd);

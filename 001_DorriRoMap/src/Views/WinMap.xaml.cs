@@ -140,7 +140,7 @@ namespace DorriRo.Map.Views
             _closeSource.ImageSource = closeSourceImage;
 
             // Loaded can fire again when a hidden window is shown again, and this guard keeps the
-            // tree from being rebuilt and refilled each time.
+            // tree and the layer panel from being rebuilt and refilled each time.
             if (tree.Model == null)
             {
                 TreeViewModel model = new TreeViewModel();
@@ -151,6 +151,17 @@ namespace DorriRo.Map.Views
                 // populated when the window first loads.
                 tree.Model.InitData(ChannelCache.ListGroup, ChannelCache.ChannelDic.Values.ToList(), null);
                 tree.Model.EventAggregator = Model.Sys.SysStaticCache.EventAggregator;
+                foreach (var group in _layerGourpId)
+                {
+                    var layer = new MapLayerToggleButton();
+                    layer.GroupIndexID = group.Key;
+                    layer.Content = group.Value;
+                    layer.LayerImageSource = GetLayerButtonSource(group.Key);
+                    layer.Click += MapLayerToggleButton_Click;
+                    layer.CheckRoute += layer_CheckRoute;
+                    layerControl.Children.Add(layer);
+                }
+                LoadLayerItemsCount();
             }
             map.LoadMap();
 
