@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DorriRo.Dal;
 using DorriRo.Model.Dal;
+using DorriRo.Model.Sys;
 
 namespace DorriRo.DataCache
 {
@@ -17,6 +18,7 @@ namespace DorriRo.DataCache
         public static void Load(PlatformData data)
         {
             User = data.Users.FirstOrDefault(u => u.User_ID == data.CurrentUserID);
+            SysConsts.userName = User?.User_Name;
             var byId = data.Organizations.ToDictionary(o => o.ID);
             var roots = new List<OrganizationInfo>();
             foreach (OrganizationInfo org in data.Organizations)
