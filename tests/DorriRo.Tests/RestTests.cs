@@ -3,6 +3,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 using DorriRo.Control.Dialog;
+using DorriRo.Control.Sys;
 using DorriRo.Control.Video;
 using DorriRo.Control.WPF;
 using DorriRo.Control.WpfForm;
@@ -80,6 +81,20 @@ namespace DorriRo.Tests
 
             channel.ChanTypeKey = 99;
             Assert.Equal(ChanType.dicChanType[2] + "(2)", model.ChannelType);
+        }
+
+        [Fact]
+        public void PopupWindowBarListsEachWindowOnce()
+        {
+            var model = new PopupWindowBarViewModel();
+            var info = new PopupWindowInfo();
+
+            model.Add(info);
+            model.Add(info);
+            Assert.Single(model.ListWindow);
+
+            model.Remove(info);
+            Assert.Empty(model.ListWindow);
         }
 
         [Fact]
