@@ -76,11 +76,12 @@ namespace DorriRo.Tests
         }
 
         [Fact]
-        public void MapBrowserShowsNoContextMenu()
+        public void MapBrowsersShowNoContextMenuAndCancelDrags()
         {
             var menu = new MenuModel();
             new MenuHandler().OnBeforeContextMenu(null, null, null, null, menu);
             Assert.True(menu.Cleared);
+            Assert.True(new DragHandler().OnDragEnter(null, null, null, CefSharp.Enums.DragOperationsMask.None));
         }
     }
 }
