@@ -1,0 +1,54 @@
+using System.Windows;
+using DorriRo.Core.Events;
+using DorriRo.Core.Module;
+using DorriRo.Map.Views;
+using DorriRo.Model.Sys;
+using Prism.Regions;
+
+namespace MapHost
+{
+    /// <summary>
+    /// Holds the map module's region, the mini map and the dialog host, and opens the map window.
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        private WinMap winMap;
+
+        public MainWindow()
+        {
+            InitializeComponent();
+            RegionManager.SetRegionName(mapRegion, ModuleType.MapModule);
+            miniMap.InitEventAggregator(SysStaticCache.EventAggregator);
+            Loaded += MainWindow_Loaded;
+        }
+
+        /// <summary>
+        /// Tells the modules that the main window is up (the mini map loads its page) and that the
+        /// map module is shown at the region's size.
+        /// </summary>
+        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        {
+            var loaded = new EventDataContext();
+            loaded.Code = MsgType.MainWindowLoaded;
+            SysStaticCache.EventAggregator.GetEvent<ContainerToModuleEvent>().Publish(loaded);
+
+            var goToMap = new EventDataContext();
+            goToMap.Code = MsgType.GoToMapModule;
+            goToMap.Parameter = string.Format("{0},{1}", (int)mapRegion.ActualWidth, (int)mapRegion.ActualHeight);
+            SysStaticCache.EventAggregator.GetEvent<ContainerToModuleEvent>().Publish(goToMap);
+        }
+
+        /// <summary>
+        /// The map window hides on its close button, so the same window is shown again.
+        /// </summary>
+        private void BtnWinMap_Click(object sender, RoutedEventArgs e)
+        {
+            if (winMap == null)
+            {
+                winMap = new WinMap(SysStaticCache.EventAggregator, false, false);
+            }
+            winMap.Show();
+            winMap.WindowState = WindowState.Maximized;
+        }
+    }
+}
