@@ -26,7 +26,6 @@ namespace MapHost
             ChannelCache.Load(data);
             UserCache.Load(data);
             ServerInfoCache.Load(data);
-            SysConsts.userName = UserCache.User?.User_Name;
 
             IUnityContainer container = new UnityContainer();
             container.RegisterInstance<IEventAggregator>(SysStaticCache.EventAggregator);
