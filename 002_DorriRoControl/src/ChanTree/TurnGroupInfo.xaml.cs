@@ -45,16 +45,24 @@ namespace DorriRo.Control.ChanTree
             {
                 return;
             }
-            GroupTurn turn = groupTurn ?? new GroupTurn() { TreeType = 0, UserID = UserCache.User.User_ID };
-            turn.Name = viewModel.GroupName;
-            turn.ParentID = viewModel.SelectTurn == null ? 0 : viewModel.SelectTurn.ID;
+            Save(this, groupTurn ?? new GroupTurn() { TreeType = 0, UserID = UserCache.User.User_ID }, viewModel.GroupName, viewModel.SelectTurn);
+        }
+
+        /// <summary>
+        /// Gives the group or tour its name and parent, saves it and, when saved, asks for the
+        /// patrol tree to be reloaded and closes the window.
+        /// </summary>
+        internal static void Save(Window window, GroupTurn turn, string name, GroupTurn parent)
+        {
+            turn.Name = name;
+            turn.ParentID = parent == null ? 0 : parent.ID;
             if (ChannelDal.Instance.SaveGroupTurn(turn))
             {
                 EventDataContext argTurn = new EventDataContext();
                 argTurn.Code = MsgType.ReloadChanTurn;
                 argTurn.SourceModule = "MainModule";
                 SysStaticCache.EventAggregator.GetEvent<ContainerToModuleEvent>().Publish(argTurn);
-                Close();
+                window.Close();
             }
         }
     }

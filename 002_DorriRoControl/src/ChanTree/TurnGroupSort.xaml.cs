@@ -1,9 +1,6 @@
 using System.Windows;
 using DorriRo.Control.ChanTree.ViewModel;
-using DorriRo.Core.Events;
-using DorriRo.Dal;
 using DorriRo.DataCache;
-using DorriRo.Model.Sys;
 using DorriRo.Model.Video;
 
 namespace DorriRo.Control.ChanTree
@@ -45,17 +42,7 @@ namespace DorriRo.Control.ChanTree
             {
                 return;
             }
-            GroupTurn turn = groupTurn ?? new GroupTurn() { TreeType = 1, UserID = UserCache.User.User_ID };
-            turn.Name = viewModel.GroupName;
-            turn.ParentID = viewModel.SelectTurn == null ? 0 : viewModel.SelectTurn.ID;
-            if (ChannelDal.Instance.SaveGroupTurn(turn))
-            {
-                EventDataContext argTurn = new EventDataContext();
-                argTurn.Code = MsgType.ReloadChanTurn;
-                argTurn.SourceModule = "MainModule";
-                SysStaticCache.EventAggregator.GetEvent<ContainerToModuleEvent>().Publish(argTurn);
-                Close();
-            }
+            TurnGroupInfo.Save(this, groupTurn ?? new GroupTurn() { TreeType = 1, UserID = UserCache.User.User_ID }, viewModel.GroupName, viewModel.SelectTurn);
         }
     }
 }
