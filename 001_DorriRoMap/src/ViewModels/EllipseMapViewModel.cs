@@ -175,30 +175,6 @@ namespace DorriRo.Map.ViewModels
                         {
                             args.Code = Model.Sys.MsgType.MapShowGunCamera;
                             pointType = 2;
-                            BtnGunToolTip = "隐藏枪机";
-                        }
-                        else if (btn.Name == "btnBall")
-                        {
-                            args.Code = Model.Sys.MsgType.MapShowBallCamera;
-                            pointType = 1;
-                            BtnBallToolTip = "隐藏球机";
-                        }
-                        else if (btn.Name == "btnCar")
-                        {
-                            args.Code = Model.Sys.MsgType.MapShowCar;
-                            pointType = 3;
-                            BtnCarToolTip = "隐藏车辆";
-                        }
-                        tb.Visibility = Visibility.Hidden;
-                        jsInvoker.CallFromCSharp("showPointByPontType", pointType, false);
-                    }
-                    else
-                    {
-
-                        if (btn.Name == "btnGun")
-                        {
-                            args.Code = Model.Sys.MsgType.MapShowGunCamera;
-                            pointType = 2;
                             BtnGunToolTip = "显示枪机";
                         }
                         else if (btn.Name == "btnBall")
@@ -212,6 +188,30 @@ namespace DorriRo.Map.ViewModels
                             args.Code = Model.Sys.MsgType.MapShowCar;
                             pointType = 3;
                             BtnCarToolTip = "显示车辆";
+                        }
+                        tb.Visibility = Visibility.Hidden;
+                        jsInvoker.CallFromCSharp("showPointByPontType", pointType, false);
+                    }
+                    else
+                    {
+
+                        if (btn.Name == "btnGun")
+                        {
+                            args.Code = Model.Sys.MsgType.MapShowGunCamera;
+                            pointType = 2;
+                            BtnGunToolTip = "隐藏枪机";
+                        }
+                        else if (btn.Name == "btnBall")
+                        {
+                            args.Code = Model.Sys.MsgType.MapShowBallCamera;
+                            pointType = 1;
+                            BtnBallToolTip = "隐藏球机";
+                        }
+                        else if (btn.Name == "btnCar")
+                        {
+                            args.Code = Model.Sys.MsgType.MapShowCar;
+                            pointType = 3;
+                            BtnCarToolTip = "隐藏车辆";
                         }
                         tb.Visibility = Visibility.Visible;
                         jsInvoker.CallFromCSharp("showPointByPontType", pointType, true);
