@@ -1,8 +1,10 @@
 using System.Windows;
+using DorriRo.Control;
 using DorriRo.Core.Events;
 using DorriRo.Core.Module;
 using DorriRo.Map.Views;
 using DorriRo.Model.Sys;
+using Prism.Events;
 using Prism.Regions;
 
 namespace MapHost
@@ -19,7 +21,20 @@ namespace MapHost
             InitializeComponent();
             RegionManager.SetRegionName(mapRegion, ModuleType.MapModule);
             miniMap.InitEventAggregator(SysStaticCache.EventAggregator);
+            NotificationInfoCtrl.SetMsgPanel(notificationPanel);
+            SysStaticCache.EventAggregator.GetEvent<NotificationEvent>().Subscribe(NotificationEventHandler, ThreadOption.UIThread, true);
             Loaded += MainWindow_Loaded;
+        }
+
+        /// <summary>
+        /// Shows the tips that the controls publish as toasts.
+        /// </summary>
+        private void NotificationEventHandler(EventDataContext arg)
+        {
+            if (arg.Code == MsgType.ShowNotificationInfo)
+            {
+                NotificationInfoCtrl.Info(arg.ParameterData as NotificationInfo);
+            }
         }
 
         /// <summary>
