@@ -7,13 +7,13 @@ namespace DorriRo.Control.Sys
     public static class DisplayHelper
     {
         /// <summary>
-        /// Moves the window to screen screenIndex (1-based; the primary screen when there is no
+        /// Moves the window to screen screenIndex (zero-based; the primary screen when there is no
         /// such screen), centred at its own size, then maximises it there when fullScreen is true.
         /// </summary>
         public static void Display(int screenIndex, Window win, bool fullScreen)
         {
             Screen[] screens = Screen.AllScreens;
-            Screen screen = screenIndex >= 1 && screenIndex <= screens.Length ? screens[screenIndex - 1] : Screen.PrimaryScreen;
+            Screen screen = screenIndex >= 0 && screenIndex < screens.Length ? screens[screenIndex] : Screen.PrimaryScreen;
             DpiScale dpi = VisualTreeHelper.GetDpi(win);
             double left = screen.WorkingArea.Left / dpi.DpiScaleX;
             double top = screen.WorkingArea.Top / dpi.DpiScaleY;

@@ -141,7 +141,7 @@ namespace DorriRo.Control.Windows
                 // after the new gap.
                 if (nSecondCount == 1)
                 {
-                    storyboard.Begin();
+                    storyboard.Begin(this);
                 }
 
                 nSecondCount++;

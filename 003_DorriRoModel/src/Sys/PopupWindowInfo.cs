@@ -13,7 +13,7 @@ namespace DorriRo.Model.Sys
         public bool FullScreen { get; set; }
 
         /// <summary>
-        /// 1-based screen number.
+        /// Zero-based screen number.
         /// </summary>
         public int ScreenIndex { get; set; }
 
