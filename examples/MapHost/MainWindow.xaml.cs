@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows;
 using DorriRo.Control;
 using DorriRo.Core.Events;
@@ -14,7 +15,7 @@ namespace MapHost
     /// </summary>
     public partial class MainWindow : Window
     {
-        private WinMap winMap;
+        private readonly Dictionary<string, WinMap> winMaps = new Dictionary<string, WinMap>();
 
         public MainWindow()
         {
@@ -54,13 +55,19 @@ namespace MapHost
         }
 
         /// <summary>
-        /// The map window hides on its close button, so the same window is shown again.
+        /// Opens the map window with the layers the button's Tag names ("building,grid"). The
+        /// window hides on its close button, so the same window is shown again until it closes.
         /// </summary>
         private void BtnWinMap_Click(object sender, RoutedEventArgs e)
         {
-            if (winMap == null)
+            string key = (string)((FrameworkElement)sender).Tag;
+            WinMap winMap;
+            if (!winMaps.TryGetValue(key, out winMap))
             {
-                winMap = new WinMap(SysStaticCache.EventAggregator, false, false);
+                string[] layers = key.Split(',');
+                winMap = new WinMap(SysStaticCache.EventAggregator, bool.Parse(layers[0]), bool.Parse(layers[1]));
+                winMap.Closed += (s, args) => winMaps.Remove(key);
+                winMaps[key] = winMap;
             }
             winMap.Show();
             winMap.WindowState = WindowState.Maximized;
