@@ -257,7 +257,7 @@ namespace DorriRo.Control.ChanTree
             if (e.OriginalSource is TreeViewItem)
             {
                 TreeViewItem item = e.OriginalSource as TreeViewItem;
-                item.IsExpanded = !item.IsExpanded;
+                item.SetCurrentValue(TreeViewItem.IsExpandedProperty, !item.IsExpanded);
             }
         }
 

@@ -65,5 +65,10 @@ namespace DorriRo.Control.ChanTree
                 window.Close();
             }
         }
+
+        private void BtnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
     }
 }

@@ -49,5 +49,10 @@ namespace DorriRo.Control.ChanTree
                 Close();
             }
         }
+
+        private void BtnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
     }
 }

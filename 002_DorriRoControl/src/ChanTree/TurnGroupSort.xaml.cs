@@ -44,5 +44,10 @@ namespace DorriRo.Control.ChanTree
             }
             TurnGroupInfo.Save(this, groupTurn ?? new GroupTurn() { TreeType = 1, UserID = UserCache.User.User_ID }, viewModel.GroupName, viewModel.SelectTurn);
         }
+
+        private void BtnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
     }
 }

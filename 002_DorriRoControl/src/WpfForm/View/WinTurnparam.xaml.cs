@@ -36,5 +36,10 @@ namespace DorriRo.Control.WpfForm.View
                 Close();
             }
         }
+
+        private void BtnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
     }
 }
