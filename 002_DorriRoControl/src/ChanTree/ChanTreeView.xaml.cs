@@ -257,7 +257,7 @@ namespace DorriRo.Control.ChanTree
             if (e.OriginalSource is TreeViewItem)
             {
                 TreeViewItem item = e.OriginalSource as TreeViewItem;
-                item.SetCurrentValue(TreeViewItem.IsExpandedProperty, !item.IsExpanded);
+                item.IsExpanded = !item.IsExpanded;
             }
         }
 
@@ -281,7 +281,7 @@ namespace DorriRo.Control.ChanTree
             {
                 return;
             }
-            item.IsExpanded = !item.IsExpanded;
+            item.SetCurrentValue(TreeViewItem.IsExpandedProperty, !item.IsExpanded);
             // Only outside search mode does clicking a channel select it through the Model.
             if (!IsSearch)
             {
