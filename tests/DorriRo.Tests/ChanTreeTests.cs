@@ -139,6 +139,19 @@ namespace DorriRo.Tests
         }
 
         [Fact]
+        public void TourCamerasAreSavedInTheirOrderReadBackAndShared()
+        {
+            var tour = ChannelCache.ListGroupTurn[0].ChildGroup.Single();
+            Assert.Equal(new[] { 101, 102 }, tour.ChannelNode.Select(c => c.ChanID));
+            tour.ChannelNode = new List<ChannelInfo> { ChannelCache.FindChanInfoById(103), ChannelCache.FindChanInfoById(101) };
+            Assert.True(ChannelDal.Instance.SaveGroupTurn(tour));
+            ChannelCache.Load(ChannelDal.Instance.Read());
+            Assert.Equal(new[] { "高点全景", "东门枪机" }, ChannelCache.ListGroupTurn[0].ChildGroup.Single().ChannelNode.Select(c => c.ChanName));
+            Assert.True(ChannelDal.Instance.ShareGroupTurn(1, new List<int> { 2 }));
+            Assert.Equal(new[] { 103, 101 }, ChannelDal.Instance.Read().GroupTurns.Single(t => t.UserID == 2 && t.TreeType == 1).ChanIDs);
+        }
+
+        [Fact]
         public void GetImageFromResponseReturnsTheBodyOrNullOnAnError()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using Prism.Mvvm;
 
 namespace DorriRo.Model.Video
@@ -34,5 +35,13 @@ namespace DorriRo.Model.Video
         }
 
         public List<GroupTurn> ChildGroup { get; set; } = new List<GroupTurn>();
+
+        /// <summary>
+        /// A tour's cameras in the order they are shown; the data file keeps their IDs in ChanIDs.
+        /// </summary>
+        [JsonIgnore]
+        public List<ChannelInfo> ChannelNode { get; set; } = new List<ChannelInfo>();
+
+        public List<int> ChanIDs { get; set; } = new List<int>();
     }
 }

@@ -91,6 +91,7 @@ namespace DorriRo.DataCache
             var roots = new List<GroupTurn>();
             foreach (GroupTurn turn in turns)
             {
+                turn.ChannelNode = turn.ChanIDs.Select(FindChanInfoById).Where(c => c != null).ToList();
                 GroupTurn parent;
                 if (byId.TryGetValue(turn.ParentID, out parent))
                 {

@@ -88,6 +88,7 @@ namespace DorriRo.Dal
                 saved.UserID = turn.UserID;
                 saved.TreeType = turn.TreeType;
                 saved.Interval = turn.Interval;
+                saved.ChanIDs = turn.ChannelNode.Select(c => c.ChanID).ToList();
                 Save(data);
                 return true;
             }
@@ -120,7 +121,7 @@ namespace DorriRo.Dal
         private static void CopyGroupTurn(PlatformData data, GroupTurn source, int parentId, int userId, ref int lastId)
         {
             List<GroupTurn> children = data.GroupTurns.Where(t => t.ParentID == source.ID).ToList();
-            GroupTurn copy = new GroupTurn { ID = ++lastId, ParentID = parentId, Name = source.Name, UserID = userId, TreeType = source.TreeType, Interval = source.Interval };
+            GroupTurn copy = new GroupTurn { ID = ++lastId, ParentID = parentId, Name = source.Name, UserID = userId, TreeType = source.TreeType, Interval = source.Interval, ChanIDs = source.ChanIDs };
             data.GroupTurns.Add(copy);
             foreach (GroupTurn child in children)
             {
