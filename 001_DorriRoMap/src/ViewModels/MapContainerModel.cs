@@ -316,14 +316,13 @@ namespace DorriRo.Map.ViewModels
         /// </summary>
         public void SaveImage()
         {
-            // Assumes the container's parent is a FrameworkElement whose parent is the Window; the
-            // capture rectangle is the browser's screen position and its actual size in whole
+            // The capture rectangle is the browser's screen position and its actual size in whole
             // pixels.
-            FrameworkElement frame = (FrameworkElement)container.Parent;
-            Window win = frame.Parent as Window;
+            Window win = Window.GetWindow(container);
             Point point = win.PointToScreen(container.TranslatePoint(new Point(0, 0), win));
             var rect = new System.Windows.Int32Rect((int)point.X, (int)point.Y, (int)container.browser.ActualWidth, (int)container.browser.ActualHeight);
             // Each capture overwrites the same file under the default image path.
+            Directory.CreateDirectory(SysConsts.DefaultImagePath);
             ScreenHelper.cutScreen(rect).Save(SysConsts.DefaultImagePath + "MapCapture.jpg");
         }
         /// <summary>
