@@ -1,4 +1,5 @@
 using System.Windows;
+using CefSharp;
 using DorriRo.Dal;
 using DorriRo.DataCache;
 using DorriRo.Map;
@@ -25,11 +26,14 @@ namespace MapHost
             var data = ChannelDal.Instance.Read();
             ChannelCache.Load(data);
             UserCache.Load(data);
-            ServerInfoCache.Load(data);
 
             IUnityContainer container = new UnityContainer();
             container.RegisterInstance<IEventAggregator>(SysStaticCache.EventAggregator);
             container.RegisterInstance<IRegionManager>(new RegionManager());
+
+            // The mini map in the window registers its script object, which CefSharp refuses
+            // until this flag is set.
+            CefSharpSettings.LegacyJavascriptBindingEnabled = true;
 
             // The window declares the region, so it is made before the module looks for it.
             var window = new MainWindow();
