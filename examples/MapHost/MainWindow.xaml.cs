@@ -24,6 +24,7 @@ namespace MapHost
             miniMap.InitEventAggregator(SysStaticCache.EventAggregator);
             NotificationInfoCtrl.SetMsgPanel(notificationPanel);
             SysStaticCache.EventAggregator.GetEvent<NotificationEvent>().Subscribe(NotificationEventHandler, ThreadOption.UIThread, true);
+            SysStaticCache.EventAggregator.GetEvent<ModuleToContainerEvent>().Subscribe(ModuleToContainerEventHandler, ThreadOption.UIThread, true);
             Loaded += MainWindow_Loaded;
         }
 
@@ -35,6 +36,20 @@ namespace MapHost
             if (arg.Code == MsgType.ShowNotificationInfo)
             {
                 NotificationInfoCtrl.Info(arg.ParameterData as NotificationInfo);
+            }
+        }
+
+        /// <summary>
+        /// The mini map's double-click (ShowMap) asks it for its centre and zoom, which it relays to
+        /// the big map; the big map is always shown here.
+        /// </summary>
+        private void ModuleToContainerEventHandler(EventDataContext arg)
+        {
+            if (arg.Code == MsgType.ShowMap)
+            {
+                var getCenter = new EventDataContext();
+                getCenter.Code = MsgType.GetMapCenter;
+                SysStaticCache.EventAggregator.GetEvent<EllipseMapEvent>().Publish(getCenter);
             }
         }
 
