@@ -1,8 +1,5 @@
 // Stand-in for CefSharp.Wpf (not served here): the WPF browser control, a placeholder with no renderer.
 using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -18,19 +15,16 @@ namespace CefSharp.Wpf
     }
 
     /// <summary>
-    /// Keeps the address, the handlers and the objects bound for script, and raises FrameLoadEnd
-    /// for each Load. It shows a plain panel with the address instead of a page.
+    /// Keeps the address and the handlers, and raises FrameLoadEnd for each Load. It shows a plain panel instead of a page.
     /// </summary>
     public class ChromiumWebBrowser : Control, IWpfWebBrowser, IDisposable
     {
         private readonly object sync = new object();
-        private readonly Dictionary<string, object> boundObjects = new Dictionary<string, object>();
         private string address;
         private volatile bool isBrowserInitialized;
 
         public ChromiumWebBrowser()
         {
-            BoundObjects = new ReadOnlyDictionary<string, object>(boundObjects);
             isBrowserInitialized = true;
         }
 
@@ -73,11 +67,6 @@ namespace CefSharp.Wpf
         public IDragHandler DragHandler { get; set; }
 
         /// <summary>
-        /// The objects registered with RegisterAsyncJsObject, by name.
-        /// </summary>
-        public IReadOnlyDictionary<string, object> BoundObjects { get; }
-
-        /// <summary>
         /// Keeps the address and raises FrameLoadEnd for it on the calling thread, which may be
         /// any thread (as with a real browser, handlers must marshal UI work themselves). After
         /// Dispose it does nothing.
@@ -92,36 +81,22 @@ namespace CefSharp.Wpf
             {
                 address = url;
             }
-            Dispatcher.BeginInvoke(new Action(InvalidateVisual));
-            FrameLoadEnd?.Invoke(this, new FrameLoadEndEventArgs(url));
+            FrameLoadEnd?.Invoke(this, new FrameLoadEndEventArgs());
         }
 
         /// <summary>
-        /// Keeps obj under name, replacing any object already registered under it.
+        /// There is no page script to reach the object, so nothing is kept.
         /// </summary>
         public void RegisterAsyncJsObject(string name, object objectToBind)
         {
-            if (string.IsNullOrEmpty(name))
-            {
-                throw new ArgumentException("A bound object needs a name.", nameof(name));
-            }
-            lock (sync)
-            {
-                boundObjects[name] = objectToBind;
-            }
         }
 
         /// <summary>
-        /// Drops the handlers, bound objects and FrameLoadEnd subscribers; IsBrowserInitialized
-        /// turns false.
+        /// Drops the handlers and FrameLoadEnd subscribers; IsBrowserInitialized turns false.
         /// </summary>
         public void Dispose()
         {
             isBrowserInitialized = false;
-            lock (sync)
-            {
-                boundObjects.Clear();
-            }
             MenuHandler = null;
             DragHandler = null;
             FrameLoadEnd = null;
@@ -129,19 +104,11 @@ namespace CefSharp.Wpf
         }
 
         /// <summary>
-        /// Fills the area (so it takes mouse input, e.g. MouseDoubleClick) and writes the address.
+        /// Fills the area, so it takes mouse input (the mini map's MouseDoubleClick).
         /// </summary>
         protected override void OnRender(DrawingContext drawingContext)
         {
-            base.OnRender(drawingContext);
             drawingContext.DrawRectangle(Background ?? Brushes.Transparent, null, new Rect(RenderSize));
-            string current = Address;
-            if (!string.IsNullOrEmpty(current))
-            {
-                var text = new FormattedText(current, CultureInfo.CurrentUICulture, FlowDirection.LeftToRight,
-                    new Typeface("Segoe UI"), 12, Foreground ?? Brushes.Gray, VisualTreeHelper.GetDpi(this).PixelsPerDip);
-                drawingContext.DrawText(text, new Point(4, 4));
-            }
         }
     }
 }

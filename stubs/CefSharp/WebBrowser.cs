@@ -47,12 +47,6 @@ namespace CefSharp
 
     public class FrameLoadEndEventArgs : EventArgs
     {
-        public FrameLoadEndEventArgs(string url)
-        {
-            Url = url;
-        }
-
-        public string Url { get; }
     }
 
     public class LoadErrorEventArgs : EventArgs

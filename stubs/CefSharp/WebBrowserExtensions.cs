@@ -1,8 +1,5 @@
 // Stand-in for CefSharp (not served here): script and reload helpers on any IWebBrowser.
 using System;
-using System.Globalization;
-using System.Linq;
-using System.Text;
 
 namespace CefSharp
 {
@@ -10,7 +7,7 @@ namespace CefSharp
     {
         /// <summary>
         /// There is no page to run script in, so the call is written to the console as
-        /// methodName(arg1, arg2), with strings quoted.
+        /// methodName(arg1, arg2).
         /// </summary>
         public static void ExecuteScriptAsync(this IWebBrowser browser, string methodName, params object[] args)
         {
@@ -18,7 +15,7 @@ namespace CefSharp
             {
                 throw new ArgumentNullException(nameof(browser));
             }
-            string argList = args == null ? string.Empty : string.Join(", ", args.Select(FormatArgument));
+            string argList = args == null ? string.Empty : string.Join(", ", args);
             Console.WriteLine(methodName + "(" + argList + ")");
         }
 
@@ -43,45 +40,6 @@ namespace CefSharp
             {
                 browser.Load(browser.Address);
             }
-        }
-
-        private static string FormatArgument(object value)
-        {
-            if (value == null)
-            {
-                return "null";
-            }
-            if (value is string text)
-            {
-                var sb = new StringBuilder("\"");
-                foreach (char c in text)
-                {
-                    switch (c)
-                    {
-                        case '"':
-                            sb.Append("\\\"");
-                            break;
-                        case '\\':
-                            sb.Append("\\\\");
-                            break;
-                        case '\n':
-                            sb.Append("\\n");
-                            break;
-                        case '\r':
-                            sb.Append("\\r");
-                            break;
-                        default:
-                            sb.Append(c);
-                            break;
-                    }
-                }
-                return sb.Append('"').ToString();
-            }
-            if (value is bool flag)
-            {
-                return flag ? "true" : "false";
-            }
-            return Convert.ToString(value, CultureInfo.InvariantCulture);
         }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for WpfAnimatedGif (not served here): plays an animated GIF in a WPF Image.
 using System;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -23,11 +22,6 @@ namespace WpfAnimatedGif
         public static readonly DependencyProperty RepeatBehaviorProperty =
             DependencyProperty.RegisterAttached("RepeatBehavior", typeof(RepeatBehavior), typeof(ImageBehavior),
                 new PropertyMetadata(RepeatBehavior.Forever, OnSettingChanged));
-
-        // Composing the frames is the slow part, so it is done once per source; a frozen animation
-        // is kept and cloned for each start.
-        private static readonly ConditionalWeakTable<ImageSource, ObjectAnimationUsingKeyFrames> Composed =
-            new ConditionalWeakTable<ImageSource, ObjectAnimationUsingKeyFrames>();
 
         public static ImageSource GetAnimatedSource(Image image)
         {
@@ -66,16 +60,11 @@ namespace WpfAnimatedGif
             {
                 return;
             }
-            if (!Composed.TryGetValue(source, out ObjectAnimationUsingKeyFrames template))
-            {
-                template = Compose(source);
-                Composed.AddOrUpdate(source, template);
-            }
-            if (template == null)
+            ObjectAnimationUsingKeyFrames animation = Compose(source);
+            if (animation == null)
             {
                 return;
             }
-            ObjectAnimationUsingKeyFrames animation = template.Clone();
             animation.RepeatBehavior = GetRepeatBehavior(image);
             image.BeginAnimation(Image.SourceProperty, animation);
         }
@@ -139,7 +128,6 @@ namespace WpfAnimatedGif
                 }
             }
             animation.Duration = new Duration(time);
-            animation.Freeze();
             return animation;
         }
 

@@ -17,9 +17,9 @@ namespace DorriRo.Tests
         {
             TestData.LoadCopy();
             SysStaticCache.EventAggregator = new EventAggregator();
-            SysStaticCache.EventAggregator.GetEvent<FaceEvent>().Subscribe(e => published.Add(e.ParameterData), ThreadOption.PublisherThread);
-            SysStaticCache.EventAggregator.GetEvent<VehicleEvent>().Subscribe(e => published.Add(e.ParameterData), ThreadOption.PublisherThread);
-            SysStaticCache.EventAggregator.GetEvent<NonmotorEvent>().Subscribe(e => published.Add(e.ParameterData), ThreadOption.PublisherThread);
+            SysStaticCache.EventAggregator.GetEvent<FaceEvent>().Subscribe(e => published.Add(e.ParameterData), ThreadOption.PublisherThread, true);
+            SysStaticCache.EventAggregator.GetEvent<VehicleEvent>().Subscribe(e => published.Add(e.ParameterData), ThreadOption.PublisherThread, true);
+            SysStaticCache.EventAggregator.GetEvent<NonmotorEvent>().Subscribe(e => published.Add(e.ParameterData), ThreadOption.PublisherThread, true);
         }
 
         [Fact]

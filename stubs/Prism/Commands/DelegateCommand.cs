@@ -23,7 +23,10 @@ namespace Prism.Commands
             canExecute = canExecuteMethod ?? throw new ArgumentNullException(nameof(canExecuteMethod));
         }
 
-        public event EventHandler CanExecuteChanged;
+        /// <summary>
+        /// Never raised: nothing in the program asks for CanExecute to be queried again.
+        /// </summary>
+        public event EventHandler CanExecuteChanged { add { } remove { } }
 
         public bool CanExecute(object parameter)
         {
@@ -33,11 +36,6 @@ namespace Prism.Commands
         public void Execute(object parameter)
         {
             execute();
-        }
-
-        public void RaiseCanExecuteChanged()
-        {
-            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
         }
     }
 }

@@ -1,29 +1,18 @@
 // Stand-in for Prism (not served here): PubSubEvent<TPayload>, an event that dispatches to its subscribers.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Threading.Tasks;
 
 namespace Prism.Events
 {
     /// <summary>
     /// An event with a payload. Subscribers are called on the thread their ThreadOption names.
-    /// A subscription made with keepSubscriberReferenceAlive false holds the handler's target
-    /// weakly; once the target is collected the subscription is dropped on the next Publish.
+    /// Every subscriber is held strongly (the program always passes keepSubscriberReferenceAlive
+    /// true).
     /// </summary>
     public class PubSubEvent<TPayload> : EventBase
     {
         private readonly List<Subscription> subscriptions = new List<Subscription>();
-
-        public SubscriptionToken Subscribe(Action<TPayload> action)
-        {
-            return Subscribe(action, ThreadOption.PublisherThread, false);
-        }
-
-        public SubscriptionToken Subscribe(Action<TPayload> action, ThreadOption threadOption)
-        {
-            return Subscribe(action, threadOption, false);
-        }
 
         public SubscriptionToken Subscribe(Action<TPayload> action, ThreadOption threadOption, bool keepSubscriberReferenceAlive)
         {
@@ -32,7 +21,7 @@ namespace Prism.Events
                 throw new ArgumentNullException(nameof(action));
             }
 
-            Subscription subscription = new Subscription(action, threadOption, keepSubscriberReferenceAlive);
+            Subscription subscription = new Subscription(action, threadOption);
             lock (subscriptions)
             {
                 subscriptions.Add(subscription);
@@ -45,7 +34,7 @@ namespace Prism.Events
         {
             lock (subscriptions)
             {
-                int index = subscriptions.FindIndex(s => s.Matches(subscriber));
+                int index = subscriptions.FindIndex(s => s.Action.Equals(subscriber));
                 if (index >= 0)
                 {
                     subscriptions.RemoveAt(index);
@@ -57,34 +46,21 @@ namespace Prism.Events
         {
             lock (subscriptions)
             {
-                return subscriptions.Exists(s => s.Matches(subscriber));
+                return subscriptions.Exists(s => s.Action.Equals(subscriber));
             }
         }
 
         public void Publish(TPayload payload)
         {
-            List<KeyValuePair<Action<TPayload>, ThreadOption>> targets = new List<KeyValuePair<Action<TPayload>, ThreadOption>>();
+            Subscription[] targets;
             lock (subscriptions)
             {
-                for (int i = subscriptions.Count - 1; i >= 0; i--)
-                {
-                    Action<TPayload> action = subscriptions[i].GetAction();
-                    if (action == null)
-                    {
-                        subscriptions.RemoveAt(i);
-                    }
-                    else
-                    {
-                        targets.Add(new KeyValuePair<Action<TPayload>, ThreadOption>(action, subscriptions[i].ThreadOption));
-                    }
-                }
+                targets = subscriptions.ToArray();
             }
 
-            // Collected newest first above; call in subscription order.
-            targets.Reverse();
-            foreach (KeyValuePair<Action<TPayload>, ThreadOption> target in targets)
+            foreach (Subscription target in targets)
             {
-                Dispatch(target.Key, target.Value, payload);
+                Dispatch(target.Action, target.ThreadOption, payload);
             }
         }
 
@@ -112,63 +88,21 @@ namespace Prism.Events
         }
 
         /// <summary>
-        /// One subscriber: the delegate itself when held strongly, otherwise a weak reference to
-        /// its target plus its method.
+        /// One subscriber: its delegate and the thread it is called on.
         /// </summary>
         private sealed class Subscription
         {
-            private readonly Action<TPayload> strongAction;
-            private readonly WeakReference weakTarget;
-            private readonly MethodInfo method;
-
-            public Subscription(Action<TPayload> action, ThreadOption threadOption, bool keepAlive)
+            public Subscription(Action<TPayload> action, ThreadOption threadOption)
             {
+                Action = action;
                 ThreadOption = threadOption;
-                Token = new SubscriptionToken();
-                if (keepAlive || action.Target == null)
-                {
-                    strongAction = action;
-                }
-                else
-                {
-                    weakTarget = new WeakReference(action.Target);
-                    method = action.Method;
-                }
             }
+
+            public Action<TPayload> Action { get; }
 
             public ThreadOption ThreadOption { get; }
 
-            public SubscriptionToken Token { get; }
-
-            /// <summary>
-            /// The delegate to call, or null once a weakly held target has been collected.
-            /// </summary>
-            public Action<TPayload> GetAction()
-            {
-                if (strongAction != null)
-                {
-                    return strongAction;
-                }
-
-                object target = weakTarget.Target;
-                if (target == null)
-                {
-                    return null;
-                }
-
-                return (Action<TPayload>)method.CreateDelegate(typeof(Action<TPayload>), target);
-            }
-
-            public bool Matches(Action<TPayload> other)
-            {
-                if (other == null)
-                {
-                    return false;
-                }
-
-                Action<TPayload> action = GetAction();
-                return action != null && action.Equals(other);
-            }
+            public SubscriptionToken Token { get; } = new SubscriptionToken();
         }
     }
 }

@@ -28,11 +28,6 @@ namespace Prism.Regions
             regionTarget.SetValue(RegionNameProperty, regionName);
         }
 
-        public static string GetRegionName(DependencyObject regionTarget)
-        {
-            return (string)regionTarget.GetValue(RegionNameProperty);
-        }
-
         internal static ContentControl FindHost(string regionName)
         {
             if (regionName == null)
