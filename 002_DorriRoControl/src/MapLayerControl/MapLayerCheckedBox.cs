@@ -7,8 +7,8 @@ namespace DorriRo.Control.MapLayerControl
         public MapLayerCheckedBox()
         {
             // Marking Click handled stops it bubbling to parent controls; the checkbox still
-            // toggles. It is added once initialised, after the Click handlers set in markup.
-            this.Initialized += (s, a) => this.Click += new System.Windows.RoutedEventHandler((d, e) =>
+            // toggles.
+            this.Click += new System.Windows.RoutedEventHandler((d, e) =>
             {
                 e.Handled = true;
             });

@@ -39,15 +39,11 @@ namespace DorriRo.Control.RollControl
 
 
         /// <summary>
-        /// An empty panel has nothing to move, so it is left as it is.
+        /// Needs at least one child, since Children[0] throws on an empty panel.
         /// </summary>
         private void ItemPanel_Loaded(object sender, RoutedEventArgs e)
         {
             _translate = new TranslateTransform(0, 0);
-            if (Children.Count == 0)
-            {
-                return;
-            }
             element = Children[0] as FrameworkElement;
             if (element != null)
             {
@@ -235,7 +231,7 @@ namespace DorriRo.Control.RollControl
         /// </summary>
         protected override void OnMouseWheel(MouseWheelEventArgs e)
         {
-            if (CanMouseWheel && element != null)
+            if (CanMouseWheel)
             {
                 if (Orientation == Orientation.Horizontal)
                 {

@@ -88,7 +88,6 @@ namespace DorriRo.Control.WPF
             // The elapsed time is measured from this moment.
             RunningTime = DateTime.Now;
             CreateNewThread();
-            timer.Start();
         }
 
         private void Stop()
@@ -96,7 +95,6 @@ namespace DorriRo.Control.WPF
             // Expects isRunning to be false already so the loop can finish. Join blocks the caller
             // until the thread wakes from its current one-second sleep.
             th?.Join();
-            timer.Stop();
         }
 
         private void ButtonExecuteAsync(object obj)

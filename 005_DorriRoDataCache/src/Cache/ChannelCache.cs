@@ -36,11 +36,6 @@ namespace DorriRo.DataCache
 
         public static List<ChannelMarker> ListMarker { get; private set; } = new List<ChannelMarker>();
 
-        public static void Load()
-        {
-            Load(ChannelDal.Instance.Read());
-        }
-
         public static void Load(PlatformData data)
         {
             DictGroup = data.Groups.ToDictionary(g => g.ID);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Net.Http;
 using DorriRo.Model.Sys;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 
 namespace DorriRo.Dal
 {
@@ -50,29 +49,21 @@ namespace DorriRo.Dal
         }
 
         /// <summary>
-        /// POSTs the phone number and text to the platform's message address; true when it answers
-        /// with success.
+        /// POSTs the phone number and text to the platform's message address; the reply is not
+        /// read and a failure is ignored.
         /// </summary>
-        public bool SendMessageCallToAlaramUser(string mobilePhone, string msg)
+        public void SendMessageCallToAlaramUser(string mobilePhone, string msg)
         {
             try
             {
                 string body = JsonConvert.SerializeObject(new { phone = mobilePhone, message = msg });
                 using (var content = new StringContent(body, System.Text.Encoding.UTF8, "application/json"))
-                using (HttpResponseMessage response = client.PostAsync(SysSettings.Current.MessageUrl, content).GetAwaiter().GetResult())
                 {
-                    if (!response.IsSuccessStatusCode)
-                    {
-                        return false;
-                    }
-                    string text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
-                    JObject reply = string.IsNullOrWhiteSpace(text) ? null : JObject.Parse(text);
-                    return reply == null || reply.Value<bool?>("success") != false;
+                    client.PostAsync(SysSettings.Current.MessageUrl, content).GetAwaiter().GetResult().Dispose();
                 }
             }
-            catch (Exception ex) when (ex is HttpRequestException || ex is OperationCanceledException || ex is Newtonsoft.Json.JsonException)
+            catch (Exception ex) when (ex is HttpRequestException || ex is OperationCanceledException)
             {
-                return false;
             }
         }
     }
