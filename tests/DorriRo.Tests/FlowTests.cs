@@ -44,7 +44,7 @@ namespace DorriRo.Tests
             consumer.HandleMessage("{\"ObjectType\":\"Person\",\"ChanNo\":\"C0101\"}", "C0101");
             consumer.HandleMessage("{\"ObjectType\":\"Face\"", "C0101");
             consumer.HandleMessage("[1,2]", "C0101");
-            consumer.HandleMessage("{\"ObjectType\":\"Vehicle\",\"ChanNo\":\"C0101\",\"PlateNo\":5}", "C0101");
+            consumer.HandleMessage("{\"ObjectType\":\"Vehicle\",\"ChanNo\":\"C0101\",\"PlateNo\":{}}", "C0101");
             consumer.HandleMessage(null, "C0101");
 
             Assert.Empty(published);

@@ -1,9 +1,10 @@
 using System;
-using System.Text.Json;
 using DorriRo.Core.Events;
 using DorriRo.Core.ViewModels;
 using DorriRo.Log;
 using DorriRo.Model.Sys;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Prism.Events;
 
 namespace DorriRo.Core.Kafka
@@ -30,30 +31,25 @@ namespace DorriRo.Core.Kafka
         {
             try
             {
-                using (JsonDocument document = JsonDocument.Parse(message))
+                JObject root = JObject.Parse(message);
+                if ((string)root["ChanNo"] != chanNo)
                 {
-                    JsonElement root = document.RootElement;
-                    if (!root.TryGetProperty("ChanNo", out JsonElement chan) || chan.GetString() != chanNo)
-                    {
-                        return;
-                    }
-                    JsonElement objectType;
-                    root.TryGetProperty("ObjectType", out objectType);
-                    switch (objectType.ValueKind == JsonValueKind.String ? objectType.GetString() : null)
-                    {
-                        case "Face":
-                            Publish<FaceEvent>(root.Deserialize<FaceInfoViewModel>());
-                            break;
-                        case "Vehicle":
-                            Publish<VehicleEvent>(root.Deserialize<VehicleInfoViewModel>());
-                            break;
-                        case "Nonmotor":
-                            Publish<NonmotorEvent>(root.Deserialize<NonmotorInfoViemModel>());
-                            break;
-                    }
+                    return;
+                }
+                switch ((string)root["ObjectType"])
+                {
+                    case "Face":
+                        Publish<FaceEvent>(JsonConvert.DeserializeObject<FaceInfoViewModel>(message));
+                        break;
+                    case "Vehicle":
+                        Publish<VehicleEvent>(JsonConvert.DeserializeObject<VehicleInfoViewModel>(message));
+                        break;
+                    case "Nonmotor":
+                        Publish<NonmotorEvent>(JsonConvert.DeserializeObject<NonmotorInfoViemModel>(message));
+                        break;
                 }
             }
-            catch (Exception ex) when (ex is JsonException || ex is InvalidOperationException || ex is ArgumentException)
+            catch (Exception ex)
             {
                 Logger.Add("VideoStruct message not read: " + message, ex);
             }

@@ -42,7 +42,7 @@ namespace DorriRo.Dal
                     }
                 }
             }
-            catch (Exception ex) when (ex is HttpRequestException || ex is OperationCanceledException || ex is InvalidOperationException || ex is UriFormatException)
+            catch (Exception)
             {
                 return null;
             }
@@ -62,7 +62,7 @@ namespace DorriRo.Dal
                     client.PostAsync(SysSettings.Current.MessageUrl, content).GetAwaiter().GetResult().Dispose();
                 }
             }
-            catch (Exception ex) when (ex is HttpRequestException || ex is OperationCanceledException)
+            catch (Exception)
             {
             }
         }
