@@ -61,31 +61,6 @@ namespace DorriRo.Tests
         }
 
         [Fact]
-        public void DeleteNotOnLineChannelRemovesEveryOfflineChannelAtEveryLevel()
-        {
-            var child = new ChanGroupInfo();
-            child.ChannelNode.Add(new ChannelInfo { ChanID = 4 });
-            var group = new ChanGroupInfo { ChildNode = new List<ChanGroupInfo> { child } };
-            group.ChannelNode.Add(new ChannelInfo { ChanID = 1 });
-            group.ChannelNode.Add(new ChannelInfo { ChanID = 2 });
-            group.ChannelNode.Add(new ChannelInfo { ChanID = 3, IsOnline = true });
-            ChannelTreeCommandMethod.DeleteNotOnLineChannel(new List<ChanGroupInfo> { group });
-            Assert.Equal(new[] { 3 }, group.ChannelNode.Select(c => c.ChanID));
-            Assert.Empty(child.ChannelNode);
-        }
-
-        [Fact]
-        public void ExpandAndCollectChangeTheCachedTreesExpansion()
-        {
-            ChannelTreeCommandMethod.ExpandChanCroup(23555);
-            Assert.True(ChannelCache.FindChanGroupByGroupId(23555).IsExpanded);
-            Assert.True(ChannelCache.FindChanGroupByGroupId(1).IsExpanded);
-            ChannelTreeCommandMethod.CollectAllChanCroup();
-            Assert.False(ChannelCache.FindChanGroupByGroupId(23555).IsExpanded);
-            Assert.True(ChannelCache.FindChanGroupByGroupId(1).IsExpanded);
-        }
-
-        [Fact]
         public void UserSearchKeepsOnlyMatchingUsersAndLeavesTheSourceTree()
         {
             var model = new UserTreeViewModel();

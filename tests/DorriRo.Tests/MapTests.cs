@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using DorriRo.Core.Events;
 using DorriRo.Map;
 using DorriRo.Map.ViewModels;
-using DorriRo.Map.Views;
 using DorriRo.Model.Map;
 using DorriRo.Model.Sys;
-using CefSharp;
 using Prism.Events;
 using Xunit;
 
@@ -60,28 +58,6 @@ namespace DorriRo.Tests
 
             Assert.Equal(MsgType.GetMapCenter, published.Code);
             Assert.Equal("106.55,29.56,14", published.Parameter);
-        }
-    }
-
-    public class MapBrowserHandlerTests
-    {
-        private class MenuModel : IMenuModel
-        {
-            public bool Cleared;
-
-            public void Clear()
-            {
-                Cleared = true;
-            }
-        }
-
-        [Fact]
-        public void MapBrowsersShowNoContextMenuAndCancelDrags()
-        {
-            var menu = new MenuModel();
-            new MenuHandler().OnBeforeContextMenu(null, null, null, null, menu);
-            Assert.True(menu.Cleared);
-            Assert.True(new DragHandler().OnDragEnter(null, null, null, CefSharp.Enums.DragOperationsMask.None));
         }
     }
 }

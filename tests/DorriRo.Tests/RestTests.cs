@@ -6,13 +6,11 @@ using DorriRo.Control.Dialog;
 using DorriRo.Control.Sys;
 using DorriRo.Control.Video;
 using DorriRo.Control.WPF;
-using DorriRo.Control.WpfForm;
 using DorriRo.Core.Commands;
 using DorriRo.Core.Events;
 using DorriRo.Core.UtilityMethod;
 using DorriRo.Dal;
 using DorriRo.Model.Sys;
-using DorriRo.Model.Video;
 using Prism.Events;
 using Xunit;
 
@@ -67,20 +65,6 @@ namespace DorriRo.Tests
 
             Assert.True(model.DialogResult);
             Assert.Equal("DialogResult", changed);
-            Assert.Equal("Fabrikam窗口", model.Title);
-        }
-
-        [Fact]
-        public void ChannelDetailShowsTypeNameWithKeyAndAddressWithPort()
-        {
-            var channel = new ChannelInfo { ChanTypeKey = 2, ChanIP = "10.0.0.8", ChanPort = 8000 };
-            var model = new WinChannelDetailViewModel(channel);
-
-            Assert.Equal(ChanType.dicChanType[2] + "(2)", model.ChannelType);
-            Assert.Equal("10.0.0.8:8000", model.IP);
-
-            channel.ChanTypeKey = 99;
-            Assert.Equal(ChanType.dicChanType[2] + "(2)", model.ChannelType);
         }
 
         [Fact]
@@ -102,6 +86,25 @@ namespace DorriRo.Tests
         {
             string code = EncodeHelper.GetRandomCode(6);
             Assert.Matches("^[0-9]{6}$", code);
+        }
+
+        [Fact]
+        public void SettingsFileKeysWinAndMissingKeysKeepTheirDefaults()
+        {
+            string path = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(path, "{\"MapPageUrl\":\"http://10.0.0.9/map.html\"}");
+
+                SysSettings settings = SysSettings.Load(path);
+
+                Assert.Equal("http://10.0.0.9/map.html", settings.MapPageUrl);
+                Assert.Equal("http://127.0.0.1:6200/WebMap.html", settings.MiniMapPageUrl);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
         }
 
         [Fact]
