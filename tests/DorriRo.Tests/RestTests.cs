@@ -94,11 +94,11 @@ namespace DorriRo.Tests
             string path = Path.GetTempFileName();
             try
             {
-                File.WriteAllText(path, "{\"MapPageUrl\":\"http://10.0.0.9/map.html\"}");
+                File.WriteAllText(path, "{\"MapPageUrl\":\"http://127.0.0.1:7200/map.html\"}");
 
                 SysSettings settings = SysSettings.Load(path);
 
-                Assert.Equal("http://10.0.0.9/map.html", settings.MapPageUrl);
+                Assert.Equal("http://127.0.0.1:7200/map.html", settings.MapPageUrl);
                 Assert.Equal("http://127.0.0.1:6200/WebMap.html", settings.MiniMapPageUrl);
             }
             finally

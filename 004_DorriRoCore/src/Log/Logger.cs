@@ -38,7 +38,7 @@ namespace DorriRo.Log
                 string file = SysSettings.Current.LogFile;
                 lock (sync)
                 {
-                    Directory.CreateDirectory(Path.GetDirectoryName(file));
+                    Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(file)));
                     File.AppendAllText(file, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + " " + line + Environment.NewLine);
                 }
             }
