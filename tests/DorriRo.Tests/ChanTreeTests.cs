@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using DorriRo.Control.ChanTree;
 using DorriRo.Control.ChanTree.ViewModel;
@@ -129,11 +128,7 @@ namespace DorriRo.Tests
         [Fact]
         public void GetImageFromResponseReturnsTheBodyOrNullOnAnError()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            string prefix = "http://127.0.0.1:" + port + "/";
+            string prefix = TestData.FreeLoopbackPrefix();
             using (var listener = new HttpListener())
             {
                 listener.Prefixes.Add(prefix);

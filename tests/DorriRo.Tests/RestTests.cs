@@ -1,6 +1,5 @@
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using DorriRo.Control.Dialog;
 using DorriRo.Control.Sys;
@@ -110,11 +109,7 @@ namespace DorriRo.Tests
         [Fact]
         public void SendMessagePostsPhoneAndTextToTheMessageUrl()
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            string url = "http://127.0.0.1:" + port + "/api/message/";
+            string url = TestData.FreeLoopbackPrefix() + "api/message/";
             using (var listener = new HttpListener())
             {
                 listener.Prefixes.Add(url);

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using DorriRo.Dal;
 using DorriRo.DataCache;
 using DorriRo.Model.Sys;
@@ -25,6 +27,18 @@ namespace DorriRo.Tests
             UserCache.Load(data);
             ServerInfoCache.Load(data);
             return copy;
+        }
+
+        /// <summary>
+        /// An HTTP prefix on a loopback port that is free now.
+        /// </summary>
+        public static string FreeLoopbackPrefix()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return "http://127.0.0.1:" + port + "/";
         }
     }
 }
