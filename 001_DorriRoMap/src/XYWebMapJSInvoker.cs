@@ -196,9 +196,8 @@ namespace DorriRo.Map
 
         public void drawCircleArea(double dx, double dy, double radius)
         {
-            // The centre goes as one "dx,dy" string built with the current culture, so a comma
-            // decimal separator would break the pair.
-            CallFromCSharp("drawCircleArea", new object[] {string.Format("{0},{1}",dx,dy), radius});
+            // The centre goes as one "dx,dy" string with '.' decimals, whatever the culture.
+            CallFromCSharp("drawCircleArea", new object[] {string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1}",dx,dy), radius});
         }
 
 

@@ -1,4 +1,4 @@
-// Stand-in for CefSharp (not served here): script and reload helpers on any IWebBrowser.
+// Stand-in for CefSharp (not served here): script, html and reload helpers on any IWebBrowser.
 using System;
 
 namespace CefSharp
@@ -17,6 +17,18 @@ namespace CefSharp
             }
             string argList = args == null ? string.Empty : string.Join(", ", args);
             Console.WriteLine(methodName + "(" + argList + ")");
+        }
+
+        /// <summary>
+        /// There is no page to show the html in, so it is written to the console under the url.
+        /// </summary>
+        public static void LoadHtml(this IWebBrowser browser, string html, string url)
+        {
+            if (browser == null)
+            {
+                throw new ArgumentNullException(nameof(browser));
+            }
+            Console.WriteLine(url + ": " + html);
         }
 
         /// <summary>

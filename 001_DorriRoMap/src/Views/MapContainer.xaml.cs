@@ -163,6 +163,7 @@ namespace DorriRo.Map.Views
             var errorHtml = "<html><body><h2>Failed to load URL " + args.FailedUrl +
                             " with error " + args.ErrorText + " (" + args.ErrorCode +
                             ").</h2></body></html>";
+            browser.LoadHtml(errorHtml, args.FailedUrl);
 
             Console.WriteLine($"FailedUrl：{args.FailedUrl},ErrorCode：{args.ErrorCode},ErrorMessage：{args.ErrorText}");
         }
@@ -170,6 +171,7 @@ namespace DorriRo.Map.Views
         public void DisposeMap()
         {
             // The browser is disposed before the model that holds a reference to it.
+            eventAggregator?.GetEvent<MapModelEvent>().Unsubscribe(MapModelChangedHandler);
             browser.Dispose();
             Model.Dispose();
         }
