@@ -64,6 +64,8 @@ namespace DorriRo.Tests
         {
             var model = new UserTreeViewModel();
             model.Load(UserCache.ListOrganization, true);
+            // A second Load replaces the roots of the first.
+            model.Load(UserCache.ListOrganization, true);
             model.SearchText = "值班";
             model.SearchCommand.Execute(new CommandDataContext { Parameter = "SearchChan" });
             OrganizationInfo root = model.TreeNodes.Single();

@@ -24,8 +24,8 @@ namespace DorriRo.Control.ChanTree
     public partial class ChanTreeView : UserControl
     {
         /// <summary>
-        /// Static, so the ChanTreeEvent subscription is made by the first loaded instance only;
-        /// later instances never subscribe, even after the first one unloads and drops it.
+        /// Static, so one loaded instance at a time holds the ChanTreeEvent subscription; the
+        /// holder clears it when it unloads and drops the subscription.
         /// </summary>
         private static bool MainTreeInit = false;
         public TreeView MainTree
@@ -84,6 +84,7 @@ namespace DorriRo.Control.ChanTree
                 if (SysStaticCache.EventAggregator.GetEvent<ChanTreeEvent>().Contains(EventHandle))
                 {
                     SysStaticCache.EventAggregator.GetEvent<ChanTreeEvent>().Unsubscribe(EventHandle);
+                    MainTreeInit = false;
                 }
             });
 

@@ -110,8 +110,9 @@ namespace DorriRo.Control.ChanTree
                     //匹配全部的镜头，比对镜头名称是否在编号范围内
                     foreach (var chan in ChannelCache.ChannelDic.Values)
                     {
-                        // The length check skips short names before running the regex.
-                        if (chan.ChanName.Length > 8)
+                        // The length check skips names shorter than the pattern's 7 characters
+                        // before running the regex.
+                        if (chan.ChanName.Length > 6)
                         {
                             // The name needs two prefix digits, 1 to 3 middle digits, three pole
                             // digits, then a non-digit. For example, "5012345AB" gives group 1

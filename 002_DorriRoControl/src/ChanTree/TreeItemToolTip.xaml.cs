@@ -52,7 +52,7 @@ namespace DorriRo.Control.ChanTree
         /// <summary>
         /// 获取图像
         /// </summary>
-        private void LoadImage()
+        private async void LoadImage()
         {
             string jpgUrl = this.ChannelModel.NosensitiveUrl;
             string gifUrl = this.ChannelModel.GifImgUrl;
@@ -63,7 +63,7 @@ namespace DorriRo.Control.ChanTree
                 // loaded.
                 if (gifUrl.ToLower().EndsWith(".gif"))
                 {
-                    Task.Factory.StartNew(() =>
+                    await Task.Factory.StartNew(() =>
                     {
                         try
                         {
@@ -96,7 +96,7 @@ namespace DorriRo.Control.ChanTree
                 {
                     if (jpgUrl.ToLower().EndsWith(".jpg"))
                     {
-                        Task.Factory.StartNew(() =>
+                        await Task.Factory.StartNew(() =>
                         {
                             try
                             {
@@ -119,8 +119,8 @@ namespace DorriRo.Control.ChanTree
                 }
             }
 
-            // Hides the loading text and shows the "ErrorImg" resource when hasImg is false at
-            // this point.
+            // Once the downloads are done, hides the loading text and shows the "ErrorImg" resource
+            // when neither gave an image.
             this.Dispatcher.Invoke(() =>
             {
                 this.plLoading.Visibility = Visibility.Collapsed;

@@ -101,8 +101,15 @@ namespace DorriRo.Control.ChanTree
                     var itemsHostPanel = GetItemsHost(itemsControl) as VirtualizingPanel;
 
                     // The panel's generator must be set up before BringIndexIntoView can create
-                    // containers.
-                    CallEnsureGenerator(itemsHostPanel);
+                    // containers; a panel that does not virtualize makes them all in layout.
+                    if (itemsHostPanel != null)
+                    {
+                        CallEnsureGenerator(itemsHostPanel);
+                    }
+                    else
+                    {
+                        itemsControl.UpdateLayout();
+                    }
 
                     var index = itemsControl.Items.IndexOf(ancestorItem);
 
@@ -113,7 +120,10 @@ namespace DorriRo.Control.ChanTree
                         continue;
                     }
 
-                    CallBringIndexIntoView(itemsHostPanel, index);
+                    if (itemsHostPanel != null)
+                    {
+                        CallBringIndexIntoView(itemsHostPanel, index);
+                    }
 
                     currentItem = itemsControl.ItemContainerGenerator.ContainerFromIndex(index) as TreeViewItem;
                 }

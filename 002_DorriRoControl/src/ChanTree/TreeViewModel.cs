@@ -565,7 +565,10 @@ namespace DorriRo.Control.ChanTree
                         // Parameters can only be edited while the group is not running.
                         case "TurnParam":
                             var groupinfo = SelectedItemForTurn as GroupTurn;
-                            
+                            if (groupinfo == null)
+                            {
+                                break;
+                            }
                             if (!groupinfo.IsRunning)
                             {
                                 //参数配置
@@ -651,7 +654,10 @@ namespace DorriRo.Control.ChanTree
                         // Tells the patrol tree to enter camera-to-patrol mode before the sort
                         // window opens. The window's Closing handler later cancels that mode.
                         case "AddTurn":
-
+                            if (!(SelectedItemForTurn is GroupTurn))
+                            {
+                                break;
+                            }
 
                             argTurn = new EventDataContext();
                             argTurn.Code = MsgType.TurnToChanel;
@@ -684,7 +690,10 @@ namespace DorriRo.Control.ChanTree
                         // Same flow as AddTurn, but for an existing group. The parent ID is
                         // preselected and the group is passed to the window.
                         case "UpdateTurn":
-                            
+                            if (!(SelectedItemForTurn is GroupTurn))
+                            {
+                                break;
+                            }
 
                             argTurn = new EventDataContext();
                             argTurn.Code = MsgType.TurnToChanel;
@@ -860,9 +869,9 @@ namespace DorriRo.Control.ChanTree
                     }
                 }
 
-                // The prefixed branches iterate lstAllChanInfo without a null check, unlike the
-                // unprefixed branch below.
-                if (type == 1)
+                // Without a channel list the search falls through to the last branch, which
+                // matches nothing.
+                if (type == 1 && lstAllChanInfo != null)
                 {
                     foreach (ChannelInfo chanInfo in lstAllChanInfo)
                     {
@@ -872,7 +881,7 @@ namespace DorriRo.Control.ChanTree
                         }
                     }
                 }
-                else if (type == 2)
+                else if (type == 2 && lstAllChanInfo != null)
                 {
                     foreach (ChannelInfo chanInfo in lstAllChanInfo)
                     {
@@ -882,7 +891,7 @@ namespace DorriRo.Control.ChanTree
                         }
                     }
                 }
-                else if (type == 3)
+                else if (type == 3 && lstAllChanInfo != null)
                 {
                     foreach (ChannelInfo chanInfo in lstAllChanInfo)
                     {
@@ -894,7 +903,7 @@ namespace DorriRo.Control.ChanTree
                         }
                     }
                 }
-                else if (type == 4)
+                else if (type == 4 && lstAllChanInfo != null)
                 {
                     foreach (ChannelInfo chanInfo in lstAllChanInfo)
                     {
@@ -904,7 +913,7 @@ namespace DorriRo.Control.ChanTree
                         }
                     }
                 }
-                else if (type == 5)
+                else if (type == 5 && lstAllChanInfo != null)
                 {
                     // ID search requires an exact string match. For example, "id:12" does not
                     // match channel 123.

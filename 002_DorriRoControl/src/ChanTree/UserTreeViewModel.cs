@@ -258,6 +258,7 @@ namespace DorriRo.Control.ChanTree
         public void Load(List<OrganizationInfo> listSource, bool ShowUser)
         {
             TreeNodes.Clear();
+            RootList.Clear();
 
             // Hiding users replaces each organisation's UserList with an empty list in the
             // caller's objects themselves.

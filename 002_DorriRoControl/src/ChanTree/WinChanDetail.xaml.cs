@@ -116,7 +116,7 @@ namespace DorriRo.Control.ChanTree
         /// Tries the animated GIF first and the JPG second; either download runs on a worker task
         /// and only touches the Image through the Dispatcher.
         /// </summary>
-        private void LoadImage()
+        private async void LoadImage()
         {
             string jpgUrl = chanInfo.NosensitiveUrl;
             string gifUrl = chanInfo.GifImgUrl;
@@ -127,7 +127,7 @@ namespace DorriRo.Control.ChanTree
             {
                 if (gifUrl.ToLower().EndsWith(".gif"))
                 {
-                    Task.Factory.StartNew(() =>
+                    await Task.Factory.StartNew(() =>
                     {
                         try
                         {
@@ -153,15 +153,14 @@ namespace DorriRo.Control.ChanTree
                     });
                 }
             }
-            // hasImg is set inside the queued Dispatcher callbacks of background tasks, so this
-            // check and the one below usually run before any download has finished.
+            // Each download is awaited, so this check and the one below see what it set.
             if (!hasImg)
             {
                 if (!string.IsNullOrWhiteSpace(jpgUrl))
                 {
                     if (jpgUrl.ToLower().EndsWith(".jpg"))
                     {
-                        Task.Factory.StartNew(() =>
+                        await Task.Factory.StartNew(() =>
                         {
                             try
                             {
@@ -183,9 +182,7 @@ namespace DorriRo.Control.ChanTree
                     }
                 }
             }
-            // This runs synchronously on the UI thread right after the tasks are started, so the
-            // loading panel is hidden at once and the error image may be set before a download
-            // replaces it.
+            // The loading panel is hidden once the downloads are done.
             this.Dispatcher.Invoke(() =>
             {
                 plLoading.Visibility = Visibility.Collapsed;
