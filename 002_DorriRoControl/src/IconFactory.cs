@@ -22,7 +22,7 @@ namespace DorriRo.Control
             { "Excel", "\uF184" },
             { "Export", "\uEA90" },
             { "Delete", "\uE8D9" },
-            { "Banned", "\uA04B2" },
+            { "Banned", "\U000A04B2" },
             { "Report", "\uF09C" },
             { "Compare", "\uF1E6" }
         };

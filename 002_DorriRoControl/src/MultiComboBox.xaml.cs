@@ -87,8 +87,8 @@ namespace DorriRo.Control
         {
             if (itemsControl.ItemContainerGenerator.Status == System.Windows.Controls.Primitives.GeneratorStatus.ContainersGenerated)
             {
-                // Unsubscribing first makes the wiring run only once, so only the containers
-                // generated at that point get checkboxes hooked up.
+                // Unsubscribing first keeps one wiring pending at a time; DelayedAction subscribes
+                // again, so containers generated later get their checkboxes hooked up too.
                 itemsControl.ItemContainerGenerator.StatusChanged -= ItemContainerGenerator_StatusChanged;
                 // DataBind priority defers the wiring until the generated containers have their
                 // templates applied, so the checkboxes are in the visual tree when searched.
@@ -108,7 +108,7 @@ namespace DorriRo.Control
                     itemMaxWidth = this.GetMaxWidth(childCheckbox);
                 }
 
-                if (childCheckbox != null)
+                if (childCheckbox != null && !this.CheckBoxList.Contains(childCheckbox))
                 {
                     this.CheckBoxList.Add(childCheckbox);
                     // The binding path resolves against the checkbox's DataContext, the item
@@ -119,6 +119,7 @@ namespace DorriRo.Control
                     childCheckbox.Width = 110;
                 }
             }
+            itemsControl.ItemContainerGenerator.StatusChanged += ItemContainerGenerator_StatusChanged;
         }
 
         private void ItemObj_Unchecked(object sender, RoutedEventArgs e)
@@ -162,10 +163,10 @@ namespace DorriRo.Control
             StringBuilder sb = new StringBuilder();
             foreach (object item in this.SelectedItems)
             {
-                // DisplayMemberPath must be a single public property name on each item's runtime
-                // type; a dotted path gives no property here.
+                // DisplayMemberPath names a single public property on each item's runtime type;
+                // an empty or dotted path gives no property here, and the item itself is shown.
                 PropertyInfo info = item.GetType().GetProperty(this.DisplayMemberPath);
-                object value = info.GetValue(item);
+                object value = info == null ? item : info.GetValue(item);
                 if (value != null)
                     sb.Append(value).Append("; ");
             }
@@ -213,9 +214,10 @@ namespace DorriRo.Control
                 foreach (object item in this.ItemsSource)
                 {
                     PropertyInfo info = item.GetType().GetProperty(this.DisplayMemberPath);
-                    if (info.GetValue(item) != null)
+                    object value = info == null ? item : info.GetValue(item);
+                    if (value != null)
                     {
-                        string itemStr = info.GetValue(item).ToString();
+                        string itemStr = value.ToString();
                         double width = this.GetTextPixel(checkItem, itemStr);
                         if (width > maxWidth)
                             maxWidth = width;

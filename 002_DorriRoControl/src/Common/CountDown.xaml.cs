@@ -94,7 +94,7 @@ namespace DorriRo.Control.Common
             }
             else if (CurrentCount == 1)
             {
-                TurnAction(1);
+                TurnAction?.Invoke(1);
             }
             else
             {

@@ -37,6 +37,11 @@ namespace DorriRo.Control.Common
         private void Calendar_SelectedDatesChanged(object sender, SelectionChangedEventArgs e)
         {
             var calendar = e.OriginalSource as Calendar;
+            // A cleared selection leaves the chosen date as it is.
+            if (calendar.SelectedDate == null)
+            {
+                return;
+            }
             // Only the day comes from the calendar; the time of day is kept from the sliders.
             DateTime tempDate = calendar.SelectedDate.Value.Date;
             tempDate = tempDate.AddHours(ShowHour);

@@ -143,7 +143,8 @@ namespace DorriRo.Control.Dialog
 
                 this.Dispatcher.Invoke(() =>
                 {
-                    btnResend.IsEnabled = true;
+                    // Without a bound phone number there is nothing to resend to.
+                    btnResend.IsEnabled = IsHasMobileNo;
                     txtResend.Text = "重新获取";
                 });
             });

@@ -125,6 +125,7 @@ namespace DorriRo.Control.FlowCover
                 {
                     Init();
                     this.ctsToken = new CancellationTokenSource();
+                    CancellationToken token = this.ctsToken.Token;
                     Task.Factory.StartNew(() =>
                     {
                         // The topic is the text before the first '/', so "abc/def" gives "abc".
@@ -133,7 +134,7 @@ namespace DorriRo.Control.FlowCover
                         if (!String.IsNullOrEmpty(server.Descrip) && server.Descrip.IndexOf('/') > -1)
                         {
                             string topic = server.Descrip.Split('/')[0];
-                            kafkaConsumer.Subscribe(topic, this.ctsToken.Token, 200, this.ChanNo);
+                            kafkaConsumer.Subscribe(topic, token, 200, this.ChanNo);
                         }
                     });
 

@@ -26,7 +26,10 @@ namespace DorriRo.Control.ImageControls
         /// </summary>
         private void UpdateColor()
         {
-            colorTxt.Text = SelectedBrush.Color.ToString();
+            if (colorTxt != null)
+            {
+                colorTxt.Text = SelectedBrush.Color.ToString();
+            }
         }
 
         public static readonly DependencyProperty BackColorProperty =
@@ -149,7 +152,7 @@ namespace DorriRo.Control.ImageControls
                     (byte)(colorAlongVerticalLine.G - (deltaG * factorHorizontalPosition)),
                     (byte)(colorAlongVerticalLine.B - (deltaB * factorHorizontalPosition)));
 
-            UpdateColor(color.A, color.R, color.G, color.B);
+            UpdateColor(color.A, color.R, color.G, color.B, true);
         }
 
         /// <summary>
@@ -173,7 +176,7 @@ namespace DorriRo.Control.ImageControls
         private void Slider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<Double> e)
         {
             int value = (int)e.NewValue;
-            byte a = (byte)_sliderOpacity.Value;
+            byte a = _sliderOpacity == null ? SelectedBrush.Color.A : (byte)_sliderOpacity.Value;
             byte r = 255;
             byte g = 255;
             byte b = 255;
@@ -197,11 +200,14 @@ namespace DorriRo.Control.ImageControls
             UpdateColor(a, r, g, b);
         }
 
-        private void UpdateColor(byte A, byte R, byte G, byte B)
+        private void UpdateColor(byte A, byte R, byte G, byte B, bool keepBackColor = false)
         {
             // BackColor is kept opaque so the shaded field ignores opacity; only the selected
-            // colour carries alpha.
-            BackColor = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, R, G, B));
+            // colour carries alpha. A pick in the field or a new opacity keeps the field's hue.
+            if (!keepBackColor)
+            {
+                BackColor = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, R, G, B));
+            }
             Color color = System.Windows.Media.Color.FromArgb(A, R, G, B);
             SelectedBrush = new SolidColorBrush(color);
             // A slider can raise ValueChanged during InitializeComponent before later named
@@ -247,7 +253,7 @@ namespace DorriRo.Control.ImageControls
             UpdateColor((byte)_sliderOpacity.Value,
                      SelectedBrush.Color.R,
                      SelectedBrush.Color.G,
-                     SelectedBrush.Color.B);
+                     SelectedBrush.Color.B, true);
         }
 
         /// <summary>

@@ -43,6 +43,20 @@ namespace DorriRo.Control.Marker
             // Canvas.Left and Canvas.Top changes on this control both start the move animation.
             dpd1.AddValueChanged(this, Location_Changed);
             dpd2.AddValueChanged(this, Location_Changed);
+            // The descriptors hold the control strongly, so it lets go of them while it is out of
+            // the tree and takes them again (once) when it comes back.
+            Unloaded += (sender, e) =>
+            {
+                dpd1.RemoveValueChanged(this, Location_Changed);
+                dpd2.RemoveValueChanged(this, Location_Changed);
+            };
+            Loaded += (sender, e) =>
+            {
+                dpd1.RemoveValueChanged(this, Location_Changed);
+                dpd2.RemoveValueChanged(this, Location_Changed);
+                dpd1.AddValueChanged(this, Location_Changed);
+                dpd2.AddValueChanged(this, Location_Changed);
+            };
 
             airAni = new AirBubblesAnimation(ptIcon);
             airAni.ShowAnimationCompleted += (sender, e) =>

@@ -267,7 +267,7 @@ namespace DorriRo.Control.Marker
             if (radiobtn.Name == "camera_ball")
             {
                 // ImgType codes: 1 dome camera, 4 bullet camera, 3 building, 5 for "nothing".
-                // Init(true) checks only 1, 3 and 4 when restoring the radio buttons.
+                // Init(true) checks the matching one when restoring the radio buttons.
                 InfoModel.ImgType = 1;
             }
             else if (radiobtn.Name == "camera_gun")
@@ -446,6 +446,10 @@ namespace DorriRo.Control.Marker
                 else if (InfoModel.ImgType == 4)
                 {
                     camera_gun.IsChecked = true;
+                }
+                else if (InfoModel.ImgType == 5)
+                {
+                    nothing.IsChecked = true;
                 }
 
                 // A colour string outside the three known values leaves the colour group as it

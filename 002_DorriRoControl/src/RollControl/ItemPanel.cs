@@ -180,7 +180,7 @@ namespace DorriRo.Control.RollControl
                     else
                     {
                         //有惯性
-                        HorizontalOffsetInternalAnimation(_offset + mouseOffset + (mouseOffset / 3), 500);
+                        HorizontalOffsetInternalAnimation(Math.Min(0, _offset + mouseOffset + (mouseOffset / 3)), 500);
                     }
 
                 }
@@ -207,7 +207,7 @@ namespace DorriRo.Control.RollControl
                     else
                     {
                         //有惯性
-                        VecticalOffsetInternalAnimation(_offset + mouseOffset + (mouseOffset / 3), 500);
+                        VecticalOffsetInternalAnimation(Math.Min(0, _offset + mouseOffset + (mouseOffset / 3)), 500);
                     }
                 }
             }
@@ -258,7 +258,7 @@ namespace DorriRo.Control.RollControl
                     else
                     {
                         //最后没有到临界值时，由于线性变化，此时有惯性动画
-                        HorizontalOffsetInternalAnimation((_translate.X) + e.Delta + (e.Delta / 3), 500);
+                        HorizontalOffsetInternalAnimation(Math.Min(0, (_translate.X) + e.Delta + (e.Delta / 3)), 500);
                     }
                 }
                 else
@@ -273,13 +273,19 @@ namespace DorriRo.Control.RollControl
                     }
                     else if ((_translate.Y - this.ActualHeight) <= (-1.0 * element.ActualHeight))
                     {
-
-                        VecticalOffsetInternalAnimation((-1 * element.ActualHeight) + this.ActualHeight, 500);
+                        if (element.ActualHeight <= this.ActualHeight)
+                        {
+                            VecticalOffsetInternalAnimation(0, 1000);
+                        }
+                        else
+                        {
+                            VecticalOffsetInternalAnimation((-1 * element.ActualHeight) + this.ActualHeight, 500);
+                        }
                     }
                     else
                     {
                         //最后没有到临界值时，由于线性变化，此时有惯性动画
-                        VecticalOffsetInternalAnimation((_translate.Y) + e.Delta + (e.Delta / 3), 500);
+                        VecticalOffsetInternalAnimation(Math.Min(0, (_translate.Y) + e.Delta + (e.Delta / 3)), 500);
                     }
 
                     // This call is ignored if an animation started above, because _isRunning

@@ -85,9 +85,10 @@ namespace DorriRo.Control.SenceLableCammer
             ResourceDictionary dictionary = new ResourceDictionary();
             dictionary.Source = new Uri("pack://application:,,,/DorriRo.Control;component/SenceLableCammer/SenceLableImageButton.xaml");
             this.Style = dictionary["labeCammerParentControl"] as Style;
+            // Each control gets its own list, so items added in place stay with it.
+            SetCurrentValue(ItemValuesProperty, new List<CammerNoValue>());
 
-            // Runs before any ItemValues is set, so with the default empty list it only clears
-            // ItemsSource.
+            // Runs before any items are given, so with the empty list it only clears ItemsSource.
             SetItemSource();
 
             //设置按钮关闭事件
@@ -115,7 +116,7 @@ namespace DorriRo.Control.SenceLableCammer
         /// </summary>
         public void Init()
         {
-            TotalCount = ItemValues.Count;
+            TotalCount = ItemValues == null ? 0 : ItemValues.Count;
             LeftIndex = 0;
             ShowItemValues.Clear();
             SetItemSource();

@@ -68,6 +68,8 @@ namespace DorriRo.Control.Sys
                         // keeping this bar alive, and handling events, after its window has gone.
                         SysStaticCache.EventAggregator.GetEvent<MutilScreenEvent>().Unsubscribe(EventHandle);
                     }; ;
+                    // Taken off first, so a second Loaded leaves one F2 handler.
+                    parentWindow.KeyDown -= ParentWindow_KeyDown;
                     parentWindow.KeyDown += ParentWindow_KeyDown;
                 }
 
@@ -241,8 +243,10 @@ namespace DorriRo.Control.Sys
         {
             if (SysConsts.IsMultiScreenModel)
             {
-                // These handlers are also attached in AttachEvents. Together the constructor
-                // subscribes them twice in multi-screen mode.
+                // These handlers are also attached in AttachEvents, so they are taken off first
+                // and each stays attached once.
+                containerBoder.PreviewMouseMove -= OnPreviewBorderMouseMove;
+                containerBoder.QueryContinueDrag -= OnQueryContinueDrag;
                 containerBoder.PreviewMouseMove += OnPreviewBorderMouseMove;
                 containerBoder.QueryContinueDrag += OnQueryContinueDrag;
                 screenContainer.Visibility = Visibility.Visible;

@@ -96,13 +96,13 @@ namespace DorriRo.Control.Sys
             // 窗口要求支持拖动变大小时
             if (winInfo == null)
             {
-                // Width and height are captured only on the first click, from the window's size at
-                // that moment. A restore returns to that captured size.
+                // Width and height are captured only on the first click, from the window's normal
+                // size (its restore bounds when it is maximised). A restore returns to that size.
                 winInfo = parentWindow.Tag as PopupWindowInfo;
                 if (winInfo != null)
                 {
-                    winInfo.Width = parentWindow.ActualWidth;
-                    winInfo.Height = parentWindow.ActualHeight;
+                    winInfo.Width = bMax ? parentWindow.RestoreBounds.Width : parentWindow.ActualWidth;
+                    winInfo.Height = bMax ? parentWindow.RestoreBounds.Height : parentWindow.ActualHeight;
                 }
             }
 

@@ -211,8 +211,8 @@ namespace DorriRo.Control.TimeBar
                 // The selection and the download bar are scaled by the ratio of new width to old
                 // width, so they keep covering the same times after a resize. On the first layout
                 // PreviousSize.Width is 0, but selectBorder is still null then, so no scaling
-                // happens.
-                var value = sizeInfo.NewSize.Width / sizeInfo.PreviousSize.Width;
+                // happens; a collapse to zero width, and the show after it, keep them as they are.
+                var value = sizeInfo.NewSize.Width > 0 && sizeInfo.PreviousSize.Width > 0 ? sizeInfo.NewSize.Width / sizeInfo.PreviousSize.Width : 1;
                 selectBorder.Margin = new Thickness(value*selectBorder.Margin.Left, 0, 0, 0);
                 selectBorder.Width = value * selectBorder.Width;
                 gridItemList.Children.Add(selectBorder);
@@ -345,6 +345,11 @@ namespace DorriRo.Control.TimeBar
             }
             else
             {
+                // The 1-pixel marker of a single click gives way to the full-width selection.
+                if (selectBorder != null)
+                {
+                    gridItemList.Children.Remove(selectBorder);
+                }
                 selectBorder = new Border();               
                 selectBorder.BorderBrush = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#4B8D8F"));
                 selectBorder.Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString("#4B8D8F"));

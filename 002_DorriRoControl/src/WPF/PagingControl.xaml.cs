@@ -11,7 +11,7 @@ namespace DorriRo.Control.WPF
     {
         public static readonly RoutedEvent PagingEvent = EventManager.RegisterRoutedEvent("Paging", RoutingStrategy.Bubble, typeof(PagingControlEventHandler), typeof(PagingControl));
         public static readonly DependencyProperty PageIndexProperty = DependencyProperty.Register("PageIndex", typeof(int), typeof(PagingControl));
-        public static readonly DependencyProperty PageSizeProperty = DependencyProperty.Register("PageSize", typeof(int), typeof(PagingControl));
+        public static readonly DependencyProperty PageSizeProperty = DependencyProperty.Register("PageSize", typeof(int), typeof(PagingControl), new PropertyMetadata(15));
         public static readonly DependencyProperty TotalCountProperty = DependencyProperty.Register("TotalCount", typeof(int), typeof(PagingControl));
         /// <summary>
         /// WPF bindings call SetValue directly and skip the CLR setters. This callback keeps the
@@ -88,13 +88,13 @@ namespace DorriRo.Control.WPF
                 SetValue(TotalCountProperty, value);
 
                 _totalCount = value;
-                // PageSize must be set first, because the count divides by _pageSize (15 until
-                // PageSize is set). For example, 31 items at 15 per page give Ceiling(2.07) = 3
-                // pages.
-                _pageCount = (int)Math.Ceiling(_totalCount * 1.0 / _pageSize);
+                // PageSize must be set first, because the count divides by PageSize (15 until it is
+                // set by code, markup or a binding). For example, 31 items at 15 per page give
+                // Ceiling(2.07) = 3 pages.
+                _pageCount = (int)Math.Ceiling(_totalCount * 1.0 / PageSize);
                 // Assigning through the property also runs the PageCount metadata callback, which
                 // refreshes the buttons.
-                PageCount = (int)Math.Ceiling(_totalCount * 1.0 / _pageSize);
+                PageCount = (int)Math.Ceiling(_totalCount * 1.0 / PageSize);
  
                 SetPageButtonEnabled();
             }

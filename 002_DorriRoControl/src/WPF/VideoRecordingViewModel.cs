@@ -80,6 +80,8 @@ namespace DorriRo.Control.WPF
                 }
             });
             th.Priority = ThreadPriority.Highest;
+            // A background thread, so a recording left running does not keep the process alive.
+            th.IsBackground = true;
             th.Start();
         }
 

@@ -154,6 +154,9 @@ namespace DorriRo.Control.Windows
                     nTimeSpand = rand.Next(10, 100);
                 }
             }, Application.Current.Dispatcher);
+            // The clock stops while the control is out of the tree and runs again when it is back.
+            Unloaded += (sender, e) => timer.Stop();
+            Loaded += (sender, e) => timer.Start();
         }
 
         #region INotifyPropertyChanged成员
