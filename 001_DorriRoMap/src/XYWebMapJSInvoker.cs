@@ -43,8 +43,7 @@ namespace DorriRo.Map
         /// </summary>
         public void mapAction(int actionType, string ptID)
         {
-            WebMapJSEventArgs args = null;
-            args = new WebMapJSEventArgs(ptID, (WebMapCallbackType)actionType, DisplayType);
+            WebMapJSEventArgs args = new WebMapJSEventArgs(ptID, (WebMapCallbackType)actionType, DisplayType);
             args.bPointAction = true;
             // Always true after construction, so the check never skips; the event itself has no
             // null check and throws if nothing is subscribed.
@@ -62,9 +61,8 @@ namespace DorriRo.Map
             {
                 foreach (var mapType in MapTypes)
                 {
-                    WebMapJSEventArgs args = null;
                     var dis = (MapDisplayType)mapType;
-                    args = new WebMapJSEventArgs(ptID, (WebMapCallbackType)actionType, dis == MapDisplayType.None ? DisplayType : dis);
+                    WebMapJSEventArgs args = new WebMapJSEventArgs(ptID, (WebMapCallbackType)actionType, dis == MapDisplayType.None ? DisplayType : dis);
                     args.bPointAction = true;
                     if (args != null)
                         WebMapJsCallBack(args);

@@ -49,8 +49,8 @@ namespace DorriRo.Tests
             var aggregator = new EventAggregator();
             var model = new EllipseMapViewModel();
             model.Init(aggregator);
-            // EllipseMapContainer tags its callbacks Area; the model acts on Mini.
-            model.JsInvoker.DisplayType = MapDisplayType.Area;
+            // EllipseMapContainer tags its callbacks Mini, and the model acts on them.
+            model.JsInvoker.DisplayType = MapDisplayType.Mini;
             EventDataContext published = null;
             aggregator.GetEvent<MapEvent>().Subscribe(e => published = e, ThreadOption.PublisherThread, true);
 

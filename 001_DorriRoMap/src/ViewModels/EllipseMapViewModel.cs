@@ -125,13 +125,13 @@ namespace DorriRo.Map.ViewModels
                 }
                 else if (e.CmdType == WebMapCallbackType.GetMapLevelAndCenterPoint)
                 {
-                    var edta = new EventDataContext();
-                    edta.Code = MsgType.GetMapCenter;
-                    edta.Parameter = e.Args;
-                    edta.SourceModule = "MapModule";
+                    var eventArg = new EventDataContext();
+                    eventArg.Code = MsgType.GetMapCenter;
+                    eventArg.Parameter = e.Args;
+                    eventArg.SourceModule = "MapModule";
                     // Relays the JS reply for a GetMapCenter request back to other modules as a
                     // MapEvent.
-                    PublishMsg<MapEvent, EventDataContext>(edta);
+                    PublishMsg<MapEvent, EventDataContext>(eventArg);
                 }
             }
 
@@ -156,10 +156,8 @@ namespace DorriRo.Map.ViewModels
         private void ButtonClick(object sender)
         {
             var cmd = sender as CommandDataContext;
-            if (cmd.SourceControl is Button)
+            if (cmd.SourceControl is Button btn)
             {
-                var btn = cmd.SourceControl as Button;
-
                 EventDataContext args = new EventDataContext();
                 args.ParameterData = sender;
                 args.SourceModule = "MapModule";

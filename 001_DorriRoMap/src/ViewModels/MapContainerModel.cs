@@ -193,7 +193,7 @@ namespace DorriRo.Map.ViewModels
                         jsInvoker.CallFromCSharp("switchNormal");
                         EventDataContext eventArg = new EventDataContext();
                         eventArg.Code = MsgType.MapModelChanged;
-                        eventArg.ParameterData = MapModel._2D;
+                        eventArg.ParameterData = MapModel.Map2D;
                         eventArg.SourceModule = "MapModel";
                         PublishMsg<MapModelEvent, EventDataContext>(eventArg);
                     }
@@ -203,7 +203,7 @@ namespace DorriRo.Map.ViewModels
                         jsInvoker.CallFromCSharp("switchLD");
                         EventDataContext eventArg = new EventDataContext();
                         eventArg.Code = MsgType.MapModelChanged;
-                        eventArg.ParameterData = MapModel.LDMode;
+                        eventArg.ParameterData = MapModel.MapSatellite;
                         eventArg.SourceModule = "MapModel";
                         PublishMsg<MapModelEvent, EventDataContext>(eventArg);
                     }
@@ -213,7 +213,7 @@ namespace DorriRo.Map.ViewModels
                         jsInvoker.CallFromCSharp("switch3DMap");
                         EventDataContext eventArg = new EventDataContext();
                         eventArg.Code = MsgType.MapModelChanged;
-                        eventArg.ParameterData = MapModel._2_5D;
+                        eventArg.ParameterData = MapModel.Map3D;
                         eventArg.SourceModule = "MapModel";
                         PublishMsg<MapModelEvent, EventDataContext>(eventArg);
                     }
@@ -255,10 +255,10 @@ namespace DorriRo.Map.ViewModels
                         // Window is carried on the button's Tag.
                         if (container.Parent != null)        //在弹出的窗体中 点击关闭
                         {
-                            Button sender1 = cmd.SourceControl as Button;
-                            if (sender1 != null)
+                            Button btn = cmd.SourceControl as Button;
+                            if (btn != null)
                             {
-                                Window win = sender1.Tag as Window;
+                                Window win = btn.Tag as Window;
                                 if (win != null)
                                 {
                                     win.Close();
@@ -386,9 +386,9 @@ namespace DorriRo.Map.ViewModels
                     // changing either side.
                     double longitude1 = double.Parse(loc1[0]);
                     double longitude2 = double.Parse(loc2[0]);
-                    double latitude3 = double.Parse(loc2[1]);
-                    double latitude4 = double.Parse(loc1[1]);
-                    jsInvoker.CallFromCSharp("RefreshPoint", MapCache.GetLayerForRectangle(longitude2, longitude1, latitude4, latitude3));
+                    double latitude2 = double.Parse(loc2[1]);
+                    double latitude1 = double.Parse(loc1[1]);
+                    jsInvoker.CallFromCSharp("RefreshPoint", MapCache.GetLayerForRectangle(longitude2, longitude1, latitude1, latitude2));
                 }
             }
             else if (e.CmdType == WebMapCallbackType.GetMapLevelAndCenterPoint)
@@ -658,8 +658,8 @@ namespace DorriRo.Map.ViewModels
                 // reload later does not redraw them.
                 if (ifFistLoadChannelData)
                 {
-                    string jsonDate = MapCache.GetLayerJson();
-                    jsInvoker.CallFromCSharp("bigMapDrawPoint", jsonDate);
+                    string jsonData = MapCache.GetLayerJson();
+                    jsInvoker.CallFromCSharp("bigMapDrawPoint", jsonData);
                     ifFistLoadChannelData = false;
                 }
             }
@@ -741,15 +741,15 @@ namespace DorriRo.Map.ViewModels
                 // negative value, leaves the view unchanged.
                 if (location.Length > 0)
                 {
-                    string[] location1 = location.Split(',');
+                    string[] loc = location.Split(',');
                     double lon = 0;
                     double lat = 0;
                     int level = 0;
-                    if (location1.Length == 3)
+                    if (loc.Length == 3)
                     {
-                        double.TryParse(location1[0], out lon);
-                        double.TryParse(location1[1], out lat);
-                        int.TryParse(location1[2], out level);
+                        double.TryParse(loc[0], out lon);
+                        double.TryParse(loc[1], out lat);
+                        int.TryParse(loc[2], out level);
                         if (lon > 0 && lat > 0 && level > 0)
                         {
                             OnSetCenterAndZoom(lon, lat, level);
@@ -825,10 +825,10 @@ namespace DorriRo.Map.ViewModels
                     // before the radar is drawn.
                     if (arg.ParameterData != null && arg.ParameterDataEx != null)//点击了通道点查询周边
                     {
-                        LayerPoint lp = arg.ParameterData as LayerPoint;
-                        ObservableCollection<LayerPoint> lp1 = arg.ParameterDataEx as ObservableCollection<LayerPoint>;
-                        string center = UtilJson.ConvertToJson(lp);
-                        string radious = UtilJson.ConvertToJson(lp1);
+                        LayerPoint centerPoint = arg.ParameterData as LayerPoint;
+                        ObservableCollection<LayerPoint> aroundPoints = arg.ParameterDataEx as ObservableCollection<LayerPoint>;
+                        string center = UtilJson.ConvertToJson(centerPoint);
+                        string radious = UtilJson.ConvertToJson(aroundPoints);
                         jsInvoker.CallFromCSharp("showRadar", center, radious);
                     }
                 }
@@ -853,15 +853,15 @@ namespace DorriRo.Map.ViewModels
                     List<ChannelInfo> vlist = arg.ParameterData as List<ChannelInfo>;
                     // Channels without positive coordinates are left out; the map centers on the
                     // average of the rest, e.g. PX 10 and 20 gives 15.
-                    var vlist1 = vlist.Where(o => {
+                    var locatedList = vlist.Where(o => {
                         if (o.PX > 0 && o.PY > 0)
                             return true;
                         return false;
                     }).ToList();
-                    if (vlist1 != null && vlist1.Count > 0)
+                    if (locatedList != null && locatedList.Count > 0)
                     {
-                        double lng = vlist1.Average(o => o.PX);
-                        double lat = vlist1.Average(o => o.PY);
+                        double lng = locatedList.Average(o => o.PX);
+                        double lat = locatedList.Average(o => o.PY);
 
                         // "-1" is passed as the point id when centering on a group.
                         jsInvoker.setPointCenter(lng, lat, "-1");

@@ -38,8 +38,6 @@ namespace DorriRo.Map.Views
             btnBall.CommandParameter = new CommandDataContext { SourceControl = btnBall };
             btnCar.CommandParameter = new CommandDataContext { SourceControl = btnCar };
 
-            var isInDesignMode = DesignerProperties.GetIsInDesignMode(this);
-
             Model = new EllipseMapViewModel();
 
             DataContext = Model;
@@ -74,8 +72,8 @@ namespace DorriRo.Map.Views
             // The invoker needs the browser before any script call, and must be registered as
             // "csharpObj" before the page loads so the page script can see it.
             Model.JsInvoker.InitWebBrower(browser);//地图JS交互对象
-            // This overview map reports Area as its display type in callbacks.
-            Model.JsInvoker.DisplayType = MapDisplayType.Area;
+            // This overview map reports Mini as its display type in callbacks.
+            Model.JsInvoker.DisplayType = MapDisplayType.Mini;
             browser.RegisterAsyncJsObject("csharpObj", Model.JsInvoker); 
             browser.FrameLoadEnd += (s,args) => 
             {

@@ -24,23 +24,23 @@ namespace DorriRo.Map.Views
             // publish.
             if (this.IsLoaded)
             {
-                var EventArgs = new EventDataContext();
-                EventArgs.Parameter = "1";
-                EventArgs.SourceModule = "MapModule";
+                var eventArg = new EventDataContext();
+                eventArg.Parameter = "1";
+                eventArg.SourceModule = "MapModule";
                 // Checked and Unchecked share this handler, so the current state decides show or
                 // hide. IsChecked.Value would throw for the indeterminate state, which these
                 // two-state boxes never reach.
                 if (chbShowPoly.IsChecked.Value)
                 {
-                    EventArgs.Code = Model.Sys.MsgType.MapShowNSPoly;
+                    eventArg.Code = Model.Sys.MsgType.MapShowNSPoly;
                 }
                 else
                 {
-                    EventArgs.Code = Model.Sys.MsgType.MapHiddenNSPoly;
+                    eventArg.Code = Model.Sys.MsgType.MapHiddenNSPoly;
                 }
                 // Publishes through the static aggregator in SysStaticCache, which must be set
                 // before any box is clicked.
-                Model.Sys.SysStaticCache.EventAggregator.GetEvent<MapEvent>().Publish(EventArgs);
+                Model.Sys.SysStaticCache.EventAggregator.GetEvent<MapEvent>().Publish(eventArg);
             }
         }
 
@@ -50,66 +50,66 @@ namespace DorriRo.Map.Views
         /// </summary>
         private void ChbShowBlock_Checked(object sender, RoutedEventArgs e)
         {
-            var EventArgs = new EventDataContext();
-            EventArgs.Parameter = "1";
-            EventArgs.SourceModule = "MapModule";
+            var eventArg = new EventDataContext();
+            eventArg.Parameter = "1";
+            eventArg.SourceModule = "MapModule";
             if (chbShowBlock.IsChecked.Value)
             {
-                EventArgs.Code = Model.Sys.MsgType.MapShowNSBlock;
+                eventArg.Code = Model.Sys.MsgType.MapShowNSBlock;
             }
             else
             {
-                EventArgs.Code = Model.Sys.MsgType.MapHiddenNSBlock;
+                eventArg.Code = Model.Sys.MsgType.MapHiddenNSBlock;
             }
-            Model.Sys.SysStaticCache.EventAggregator.GetEvent<MapEvent>().Publish(EventArgs);
+            Model.Sys.SysStaticCache.EventAggregator.GetEvent<MapEvent>().Publish(eventArg);
         }
 
         private void ChbShowGrid_Checked(object sender, RoutedEventArgs e)
         {
-            var EventArgs = new EventDataContext();
-            EventArgs.Parameter = "1";
-            EventArgs.SourceModule = "MapModule";
+            var eventArg = new EventDataContext();
+            eventArg.Parameter = "1";
+            eventArg.SourceModule = "MapModule";
             if (chbShowGrid.IsChecked.Value)
             {
-                EventArgs.Code = Model.Sys.MsgType.MapShowNSGrid;
+                eventArg.Code = Model.Sys.MsgType.MapShowNSGrid;
             }
             else
             {
-                EventArgs.Code = Model.Sys.MsgType.MapHiddenNSGrid;
+                eventArg.Code = Model.Sys.MsgType.MapHiddenNSGrid;
             }
-            Model.Sys.SysStaticCache.EventAggregator.GetEvent<MapEvent>().Publish(EventArgs);
+            Model.Sys.SysStaticCache.EventAggregator.GetEvent<MapEvent>().Publish(eventArg);
         }
 
         private void ChbShowHighBuild_Checked(object sender, RoutedEventArgs e)
         {
-            var EventArgs = new EventDataContext();
-            EventArgs.Parameter = "1";
-            EventArgs.SourceModule = "MapModule";
+            var eventArg = new EventDataContext();
+            eventArg.Parameter = "1";
+            eventArg.SourceModule = "MapModule";
             if (chbShowHighBuild.IsChecked.Value)
             {
-                EventArgs.Code = Model.Sys.MsgType.MapShowHighBuilding;
+                eventArg.Code = Model.Sys.MsgType.MapShowHighBuilding;
             }
             else
             {
-                EventArgs.Code = Model.Sys.MsgType.MapHiddenHighBuilding;
+                eventArg.Code = Model.Sys.MsgType.MapHiddenHighBuilding;
             }
-            Model.Sys.SysStaticCache.EventAggregator.GetEvent<MapEvent>().Publish(EventArgs);
+            Model.Sys.SysStaticCache.EventAggregator.GetEvent<MapEvent>().Publish(eventArg);
         }
 
         private void ChbShowLowBuild_Checked(object sender, RoutedEventArgs e)
         {
-            var EventArgs = new EventDataContext();
-            EventArgs.Parameter = "1";
-            EventArgs.SourceModule = "MapModule";
+            var eventArg = new EventDataContext();
+            eventArg.Parameter = "1";
+            eventArg.SourceModule = "MapModule";
             if (chbShowLowBuild.IsChecked.Value)
             {
-                EventArgs.Code = Model.Sys.MsgType.MapShowLowBuilding;
+                eventArg.Code = Model.Sys.MsgType.MapShowLowBuilding;
             }
             else
             {
-                EventArgs.Code = Model.Sys.MsgType.MapHiddenLowBuilding;
+                eventArg.Code = Model.Sys.MsgType.MapHiddenLowBuilding;
             }
-            Model.Sys.SysStaticCache.EventAggregator.GetEvent<MapEvent>().Publish(EventArgs);
+            Model.Sys.SysStaticCache.EventAggregator.GetEvent<MapEvent>().Publish(eventArg);
         }
     }
 }

@@ -8,7 +8,6 @@ namespace DorriRo.Model.Map
         None = 0,
         Open = 1,
         Mini = 2,
-        Area = Mini,
         SmallMap = 3,
         Scenes = 4,
         SceneSecondLevel = 5,

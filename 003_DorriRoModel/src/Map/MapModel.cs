@@ -6,10 +6,7 @@ namespace DorriRo.Model.Map
     public enum MapModel
     {
         Map2D,
-        _2D = Map2D,
         Map3D,
-        _2_5D = Map3D,
-        MapSatellite,
-        LDMode = MapSatellite
+        MapSatellite
     }
 }
