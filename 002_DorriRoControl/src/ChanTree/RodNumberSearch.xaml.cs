@@ -148,8 +148,7 @@ namespace DorriRo.Control.ChanTree
         /// </summary>
         public bool IsNumber(string number)
         {
-            string s = number;
-            foreach (char c in s)
+            foreach (char c in number)
             {
                 if (!char.IsNumber(c))
                     return false;

@@ -133,16 +133,15 @@ namespace DorriRo.Control.ChanTree
 
 
         /// <summary>
-        /// Registered under the name "ChannelModel", so bindings and XAML must use that name, not
-        /// the field name. The default is null.
+        /// The default is null.
         /// </summary>
-        public static readonly DependencyProperty MyPropertyProperty =
+        public static readonly DependencyProperty ChannelModelProperty =
          DependencyProperty.Register("ChannelModel", typeof(ChannelInfo), typeof(TreeItemToolTip), new PropertyMetadata(null));
 
         public ChannelInfo ChannelModel
         {
-            get { return (ChannelInfo)GetValue(MyPropertyProperty); }
-            set { SetValue(MyPropertyProperty, value); }
+            get { return (ChannelInfo)GetValue(ChannelModelProperty); }
+            set { SetValue(ChannelModelProperty, value); }
         }
     }
 }

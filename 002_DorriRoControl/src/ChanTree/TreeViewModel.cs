@@ -1016,48 +1016,48 @@ namespace DorriRo.Control.ChanTree
                         for (int i = 50; i < 61; i++)
                         {
                             string val = i.ToString();
-                            RodRegionEnum tmp = (RodRegionEnum)50;
-                            if (Enum.TryParse(val, out tmp))
+                            RodRegionEnum region = RodRegionEnum.南头所;
+                            if (Enum.TryParse(val, out region))
                             {
-                                ChanGroupInfo t = new ChanGroupInfo();
-                                t.NodeName = tmp.ToString();
+                                ChanGroupInfo regionInfo = new ChanGroupInfo();
+                                regionInfo.NodeName = region.ToString();
 
                                 // Poles whose parentUid equals the region number, sorted by
                                 // pointId.
                                 List<LayerPoint> childTemp = temp.Where(o => o.parentUid == i.ToString()).ToList().OrderBy(order => order.pointId).ToList();
 
-                                // k and ch2 are declared in the loop header, so they accumulate
-                                // across all poles of one region and reset for the next region.
+                                // regionCount and regionOnlineCount are declared in the loop header, so they
+                                // accumulate across all poles of one region and reset for the next region.
                                 // The region name is rewritten after each pole and ends with the
                                 // totals. For example, poles with 2/3 and 1/2 give "region(3/5)".
-                                for (int k = 0, ch2 = 0, count = 0; count < childTemp.Count; count++)
+                                for (int regionCount = 0, regionOnlineCount = 0, count = 0; count < childTemp.Count; count++)
                                 {
-                                    LayerPoint j = childTemp[count];
+                                    LayerPoint pole = childTemp[count];
                                     ChanGroupInfo child = new ChanGroupInfo();
 
-                                    if (j.Items.Count > 0)
+                                    if (pole.Items.Count > 0)
                                     {
-                                        int ch3 = 0;
-                                        int ch4 = 0;
-                                        for (int m = 0; m < j.Items.Count; m++)
+                                        int poleOnlineCount = 0;
+                                        int poleCount = 0;
+                                        for (int m = 0; m < pole.Items.Count; m++)
                                         {
                                             // Item IDs that do not parse, or that have no cached
                                             // channel, are skipped and are not counted.
                                             int chanID = -1;
-                                            if (int.TryParse(j.Items[m].chanId, out chanID))
+                                            if (int.TryParse(pole.Items[m].chanId, out chanID))
                                             {
                                                 ChannelInfo chInfo = ChannelCache.FindChanInfoById(chanID);
                                                 if (chInfo != null)
                                                 {
                                                     if (chInfo.IsOnline)
                                                     {
-                                                        ch2++;
+                                                        regionOnlineCount++;
                                                         allOnlineCount++;
-                                                        ch3++;
+                                                        poleOnlineCount++;
                                                     }
-                                                    k++;
+                                                    regionCount++;
                                                     allCount++;
-                                                    ch4++;
+                                                    poleCount++;
                                                     child.ChannelNode.Add(chInfo);
                                                 }
                                             }
@@ -1065,12 +1065,12 @@ namespace DorriRo.Control.ChanTree
                                         // Online/total per pole. For example, 3 cameras with 2
                                         // online give "name(2/3)". A pole with no items keeps an
                                         // empty name.
-                                        child.NodeName = j.pointName + "(" + ch3.ToString() + "/" + ch4.ToString() + ")";
+                                        child.NodeName = pole.pointName + "(" + poleOnlineCount.ToString() + "/" + poleCount.ToString() + ")";
                                     }
-                                    t.ChildNode.Add(child);
-                                    t.NodeName = tmp.ToString() + "(" + ch2.ToString() + "/" + k.ToString() + ")";
+                                    regionInfo.ChildNode.Add(child);
+                                    regionInfo.NodeName = region.ToString() + "(" + regionOnlineCount.ToString() + "/" + regionCount.ToString() + ")";
                                 }
-                                rodGroupInfo.ChildNode.Add(t);
+                                rodGroupInfo.ChildNode.Add(regionInfo);
                             }
                         }
                         rodGroupInfo.NodeName = "立杆信息(" + allOnlineCount.ToString() + "/" + allCount.ToString() + ")";
@@ -1132,50 +1132,50 @@ namespace DorriRo.Control.ChanTree
                         for (int i = 50; i < 61; i++)
                         {
                             string val = i.ToString();
-                            RodRegionEnum tmp = (RodRegionEnum)50;
-                            if (Enum.TryParse(val, out tmp))
+                            RodRegionEnum region = RodRegionEnum.南头所;
+                            if (Enum.TryParse(val, out region))
                             {
-                                ChanGroupInfo t = new ChanGroupInfo();
-                                t.NodeName = tmp.ToString();
+                                ChanGroupInfo regionInfo = new ChanGroupInfo();
+                                regionInfo.NodeName = region.ToString();
 
                                 List<LayerPoint> childTemp = temp.Where(o => o.parentUid == i.ToString()).ToList().OrderBy(order => order.pointId).ToList();
 
-                                for (int k = 0, ch2 = 0, count = 0; count < childTemp.Count; count++)
+                                for (int regionCount = 0, regionOnlineCount = 0, count = 0; count < childTemp.Count; count++)
                                 {
-                                    LayerPoint j = childTemp[count];
+                                    LayerPoint pole = childTemp[count];
                                     ChanGroupInfo child = new ChanGroupInfo();
 
-                                    if (j.Items.Count > 0)
+                                    if (pole.Items.Count > 0)
                                     {
-                                        int ch3 = 0;
-                                        int ch4 = 0;
-                                        for (int m = 0; m < j.Items.Count; m++)
+                                        int poleOnlineCount = 0;
+                                        int poleCount = 0;
+                                        for (int m = 0; m < pole.Items.Count; m++)
                                         {
                                             int chanID = -1;
-                                            if (int.TryParse(j.Items[m].chanId, out chanID))
+                                            if (int.TryParse(pole.Items[m].chanId, out chanID))
                                             {
                                                 ChannelInfo chInfo = ChannelCache.FindChanInfoById(chanID);
                                                 if (chInfo != null)
                                                 {
                                                     if (chInfo.IsOnline)
                                                     {
-                                                        ch2++;
+                                                        regionOnlineCount++;
                                                         allOnlineCount++;
-                                                        ch3++;
+                                                        poleOnlineCount++;
                                                     }
-                                                    k++;
+                                                    regionCount++;
                                                     allCount++;
-                                                    ch4++;
+                                                    poleCount++;
                                                     child.ChannelNode.Add(chInfo);
                                                 }
                                             }
                                         }
-                                        child.NodeName = j.pointName + "(" + ch3.ToString() + "/" + ch4.ToString() + ")";
+                                        child.NodeName = pole.pointName + "(" + poleOnlineCount.ToString() + "/" + poleCount.ToString() + ")";
                                     }
-                                    t.ChildNode.Add(child);
-                                    t.NodeName = tmp.ToString() + "(" + ch2.ToString() + "/" + k.ToString() + ")";
+                                    regionInfo.ChildNode.Add(child);
+                                    regionInfo.NodeName = region.ToString() + "(" + regionOnlineCount.ToString() + "/" + regionCount.ToString() + ")";
                                 }
-                                groupInfo.ChildNode.Add(t);
+                                groupInfo.ChildNode.Add(regionInfo);
                             }
                         }
                         groupInfo.NodeName = "立杆信息(" + allOnlineCount.ToString() + "/" + allCount.ToString() + ")";

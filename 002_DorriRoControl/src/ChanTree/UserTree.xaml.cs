@@ -32,8 +32,7 @@ namespace DorriRo.Control.ChanTree
 
         public List<UserInfo> GetCheckedUser()
         {
-            var list = viewModel.GetCheckedUser();
-            return list;
+            return viewModel.GetCheckedUser();
         }
 
         public void SetUserList(string userList)

@@ -87,7 +87,6 @@ namespace DorriRo.Control.ChanTree
             }
             else
             {
-                var objlist = RootList.Where(o => true).ToList();
                 List<OrganizationInfo> tempList = new List<OrganizationInfo>();
                 FindLikeUserList(RootList, tempList, text);
                 tempList.ForEach(o =>
@@ -103,7 +102,7 @@ namespace DorriRo.Control.ChanTree
         /// </summary>
         private bool FindLikeUserList(List<OrganizationInfo> rootList, List<OrganizationInfo> tempList, string txt)
         {
-            bool tg = false;
+            bool found = false;
             int count = 0;
             for (int i = 0; i < rootList.Count; i++)
             {
@@ -137,9 +136,9 @@ namespace DorriRo.Control.ChanTree
             }
             if (count > 0)
             {
-                tg = true;
+                found = true;
             }
-            return tg;
+            return found;
         }
 
         /// <summary>
@@ -218,9 +217,9 @@ namespace DorriRo.Control.ChanTree
         /// </summary>
         public List<UserInfo> GetCheckedUser()
         {
-            List<UserInfo> chanList = new List<UserInfo>();
-            FindChild(TreeNodes.ToList(), chanList);
-            return chanList;
+            List<UserInfo> userList = new List<UserInfo>();
+            FindChild(TreeNodes.ToList(), userList);
+            return userList;
         }
 
         object LastCheckedObj { get; set; }
