@@ -37,7 +37,6 @@ namespace DorriRo.Control.MapTools
         private void ToolItemClick(object sender, RoutedEventArgs e)
         {
             Button btn = (sender as Button);
-            string parameter = btn.Name;
             RoutedEventArgs routedArg = new RoutedEventArgs();
             routedArg.RoutedEvent = ButtonClickEvent;
             routedArg.Source = btn;

@@ -67,13 +67,13 @@ namespace DorriRo.Control.Marker
             // Closing discards edits: the captured values are written back, and listeners get
             // IsConfirm false.
             this.Visibility = Visibility.Collapsed;
-            CameraMarkerRoutedEventArgs a = new CameraMarkerRoutedEventArgs(CameraMarkerEditCtrl.ValueChangedRoutedEvent, this);
+            CameraMarkerRoutedEventArgs arg = new CameraMarkerRoutedEventArgs(CameraMarkerEditCtrl.ValueChangedRoutedEvent, this);
             model.LineType = oldAngle;
             model.Angle = oldDircetion;
             model.LineWidth = oldVisibleArea;
-            a.Model = model;
-            a.IsConfirm = false;
-            RaiseEvent(a);
+            arg.Model = model;
+            arg.IsConfirm = false;
+            RaiseEvent(arg);
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace DorriRo.Control.Marker
         private void SaveBtn_Click(object sender, RoutedEventArgs e)
         {
             this.Visibility = Visibility.Collapsed;
-            ((MarkerModel)model).IsNeedSave = true;
+            model.IsNeedSave = true;
             RaiseValueChanged();
         }
 
@@ -110,9 +110,9 @@ namespace DorriRo.Control.Marker
 
         void RaiseValueChanged()
         {
-            CameraMarkerRoutedEventArgs a = new CameraMarkerRoutedEventArgs(CameraMarkerEditCtrl.ValueChangedRoutedEvent, this);
-            a.Model = model;
-            RaiseEvent(a);
+            CameraMarkerRoutedEventArgs arg = new CameraMarkerRoutedEventArgs(CameraMarkerEditCtrl.ValueChangedRoutedEvent, this);
+            arg.Model = model;
+            RaiseEvent(arg);
         }
 
         private void Grid_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

@@ -97,7 +97,7 @@ namespace DorriRo.Control.Marker
                 }
             }
 
-            FrameworkElement ellipse = sender as FrameworkElement;
+            FrameworkElement frameworkElement = sender as FrameworkElement;
 
             // Position is taken relative to the window, not the canvas, so the offset stays stable
             // while the marker itself moves.
@@ -107,8 +107,8 @@ namespace DorriRo.Control.Marker
             OriginalX = model.X;//获取矩形左边距离  
 
             down = true;
-            ellipse.CaptureMouse(); //限制焦点为当前对象  
-            ellipse.Cursor = Cursors.SizeAll;
+            frameworkElement.CaptureMouse(); //限制焦点为当前对象  
+            frameworkElement.Cursor = Cursors.SizeAll;
         }
 
         private void Path_MouseMove(object sender, MouseEventArgs e)
@@ -144,10 +144,10 @@ namespace DorriRo.Control.Marker
         private void Path_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             // Mouse-up always ends the drag and releases capture, even when no drag was started.
-            FrameworkElement ellipse = sender as FrameworkElement;
+            FrameworkElement frameworkElement = sender as FrameworkElement;
             down = false;
-            ellipse.ReleaseMouseCapture();
-            ellipse.Cursor = null;
+            frameworkElement.ReleaseMouseCapture();
+            frameworkElement.Cursor = null;
         }
         #endregion
 

@@ -7,7 +7,6 @@ using System.Windows.Ink;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
-using MarkerModel = DorriRo.Model.Marker.TipMarkerModel;
 using Key = System.Windows.Input.Key;
 
 namespace DorriRo.Control.Marker
@@ -17,7 +16,7 @@ namespace DorriRo.Control.Marker
     /// </summary>
     public partial class TipMaker : UserControl
     {
-        public MarkerModel Model { get; set; }
+        public TipMarkerModel Model { get; set; }
 
         public TipMaker()
         {
@@ -32,9 +31,9 @@ namespace DorriRo.Control.Marker
         /// </summary>
         private void ChangSize()
         {
-            // Offsets below are set for a 574-wide layout and scaled by vl. For example, Width 287
-            // gives vl 0.5, so left 248 becomes 124.
-            double vl = this.Width / 574;
+            // Offsets below are set for a 574-wide layout and multiplied by scale. For example,
+            // Width 287 gives scale 0.5, so left 248 becomes 124.
+            double scale = this.Width / 574;
 
             string vbg = bg_videoMarker.ImageSource.ToString();
 
@@ -42,31 +41,31 @@ namespace DorriRo.Control.Marker
             // none of these falls back to the left-bottom offsets.
             if (vbg.ToLower().IndexOf("leftbottom") > 0)
             {
-                Canvas.SetLeft(Grid_VideoMarker, 248 * vl);
-                Canvas.SetTop(Grid_VideoMarker, 25 * vl);
+                Canvas.SetLeft(Grid_VideoMarker, 248 * scale);
+                Canvas.SetTop(Grid_VideoMarker, 25 * scale);
             }
             else if (vbg.ToLower().IndexOf("lefttop")>0)
             {
-                Canvas.SetLeft(Grid_VideoMarker, 248 * vl);
-                Canvas.SetTop(Grid_VideoMarker, 40 * vl);
+                Canvas.SetLeft(Grid_VideoMarker, 248 * scale);
+                Canvas.SetTop(Grid_VideoMarker, 40 * scale);
             }
             else if (vbg.ToLower().IndexOf("rightbottom") > 0)
             {
-                Canvas.SetLeft(Grid_VideoMarker, 40 * vl);
-                Canvas.SetTop(Grid_VideoMarker, 30 * vl);
+                Canvas.SetLeft(Grid_VideoMarker, 40 * scale);
+                Canvas.SetTop(Grid_VideoMarker, 30 * scale);
             }
             else if (vbg.ToLower().IndexOf("righttop") > 0)
             {
-                Canvas.SetLeft(Grid_VideoMarker, 40 * vl);
-                Canvas.SetTop(Grid_VideoMarker, 45 * vl);
+                Canvas.SetLeft(Grid_VideoMarker, 40 * scale);
+                Canvas.SetTop(Grid_VideoMarker, 45 * scale);
             }
             else
             {
-                Canvas.SetLeft(Grid_VideoMarker, 248 * vl);
-                Canvas.SetTop(Grid_VideoMarker, 25 * vl);
+                Canvas.SetLeft(Grid_VideoMarker, 248 * scale);
+                Canvas.SetTop(Grid_VideoMarker, 25 * scale);
             }
-            Grid_VideoMarker.Width = 250 * vl;
-            txtMarker.Width = 200 * vl;
+            Grid_VideoMarker.Width = 250 * scale;
+            txtMarker.Width = 200 * scale;
         }
 
         private void TxtMarker_LostFocus(object sender, RoutedEventArgs e)
@@ -84,7 +83,7 @@ namespace DorriRo.Control.Marker
             // Model stays null and no edit flag is set.
             if (Model == null)
             {
-                Model = this.DataContext as MarkerModel;
+                Model = this.DataContext as TipMarkerModel;
             }
         }
 

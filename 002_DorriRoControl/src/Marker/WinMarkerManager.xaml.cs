@@ -76,11 +76,11 @@ namespace DorriRo.Control.Marker
                 List<LayerPoint> lstMarker = arg.ParameterData as List<LayerPoint>;
                 for (int i = 0; i < lstMarker.Count; i++)
                 {
-                    LayerPoint cm = lstMarker[i];
+                    LayerPoint layerPoint = lstMarker[i];
                     // Inserting at the front reverses the order: the last point ends up on top,
                     // but RowIndex still counts up in arrival order, so three points show as 3, 2,
                     // 1. chanId must be numeric text or int.Parse throws.
-                    this.model.MarkerLst.Insert(0, new ChannelMarker() { Name = cm.pointName, ChanID = int.Parse(cm.chanId), RowIndex = this.model.Index++ });
+                    this.model.MarkerLst.Insert(0, new ChannelMarker() { Name = layerPoint.pointName, ChanID = int.Parse(layerPoint.chanId), RowIndex = this.model.Index++ });
                 }
             }
         }
@@ -242,9 +242,9 @@ namespace DorriRo.Control.Marker
             // ignored.
             foreach (object obj in this.manualPanel.Children)
             {
-                if (obj is ImageButton)
+                if (obj is ImageButton btn)
                 {
-                    this.lstModule.Add(obj as ImageButton);
+                    this.lstModule.Add(btn);
                 }
             }
         }

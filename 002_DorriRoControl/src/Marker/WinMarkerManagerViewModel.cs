@@ -173,7 +173,7 @@ namespace DorriRo.Control.Marker
         public WinMarkerManagerViewModel()
         {
             ButtonCommand = new DelegateCommand<object>(ButtonExecute , (arg) => { return true; });
-            DataGridCommand = new DelegateCommand<object>(DataGridHandlerAsync , (arg) => { return true; });
+            DataGridCommand = new DelegateCommand<object>(DataGridHandler , (arg) => { return true; });
             HiddenCommand = new DelegateCommand<object>(HiddenHandler , (arg) => { return true; });
             MenuItemCommand = new DelegateCommand<object>(MenuItemExecute , (arg) => { return true; });
             IsShowSearchPanel = true;
@@ -209,12 +209,12 @@ namespace DorriRo.Control.Marker
                         eventCon.Parameter = "Point";
                         base.PublishMsg<MarkerEvent , EventDataContext>(eventCon);
 
-                        var eventCon1 = new EventDataContext();
-                        eventCon1.Code = MsgType.EnterDrawMarkerModel;
-                        eventCon1.SourceModule = "";
-                        eventCon1.Parameter = "";
-                        eventCon1.Parameter = "";
-                        base.PublishMsg<ContainerToModuleEvent , EventDataContext>(eventCon1);
+                        var enterDrawCon = new EventDataContext();
+                        enterDrawCon.Code = MsgType.EnterDrawMarkerModel;
+                        enterDrawCon.SourceModule = "";
+                        enterDrawCon.Parameter = "";
+                        enterDrawCon.Parameter = "";
+                        base.PublishMsg<ContainerToModuleEvent , EventDataContext>(enterDrawCon);
 
                         //日志
                         Logger.Add("标注点、镜头" , SubTypeEnum.AddPointLine);
@@ -232,19 +232,19 @@ namespace DorriRo.Control.Marker
                         eventCon.Parameter = "Line";
                         base.PublishMsg<MarkerEvent , EventDataContext>(eventCon);
 
-                        var eventCon1 = new EventDataContext();
+                        var addMarkerCon = new EventDataContext();
                         // Line and polygon tools also notify the video module; the point tool does
                         // not.
-                        eventCon1.Code = MsgType.AddArrowlineMarker;
-                        eventCon1.SourceModule = "MainModule";
-                        base.PublishMsg<VideoModuleEvent , EventDataContext>(eventCon1);
+                        addMarkerCon.Code = MsgType.AddArrowlineMarker;
+                        addMarkerCon.SourceModule = "MainModule";
+                        base.PublishMsg<VideoModuleEvent , EventDataContext>(addMarkerCon);
 
-                        var eventCon3 = new EventDataContext();
-                        eventCon3.Code = MsgType.EnterDrawMarkerModel;
-                        eventCon3.SourceModule = "";
-                        eventCon3.Parameter = "";
-                        eventCon3.Parameter = "";
-                        base.PublishMsg<ContainerToModuleEvent , EventDataContext>(eventCon3);
+                        var enterDrawCon = new EventDataContext();
+                        enterDrawCon.Code = MsgType.EnterDrawMarkerModel;
+                        enterDrawCon.SourceModule = "";
+                        enterDrawCon.Parameter = "";
+                        enterDrawCon.Parameter = "";
+                        base.PublishMsg<ContainerToModuleEvent , EventDataContext>(enterDrawCon);
 
                         //日志
                         Logger.Add("标注线" , SubTypeEnum.AddLine);
@@ -262,17 +262,17 @@ namespace DorriRo.Control.Marker
                         eventCon.Parameter = "Polygon";
                         base.PublishMsg<MarkerEvent , EventDataContext>(eventCon);
 
-                        var eventCon1 = new EventDataContext();
-                        eventCon1.Code = MsgType.AddPolylineMarker;
-                        eventCon1.SourceModule = "MainModule";
-                        base.PublishMsg<VideoModuleEvent , EventDataContext>(eventCon1);
+                        var addMarkerCon = new EventDataContext();
+                        addMarkerCon.Code = MsgType.AddPolylineMarker;
+                        addMarkerCon.SourceModule = "MainModule";
+                        base.PublishMsg<VideoModuleEvent , EventDataContext>(addMarkerCon);
 
-                        var eventCon4 = new EventDataContext();
-                        eventCon4.Code = MsgType.EnterDrawMarkerModel;
-                        eventCon4.SourceModule = "";
-                        eventCon4.Parameter = "";
-                        eventCon4.Parameter = "";
-                        base.PublishMsg<ContainerToModuleEvent , EventDataContext>(eventCon4);
+                        var enterDrawCon = new EventDataContext();
+                        enterDrawCon.Code = MsgType.EnterDrawMarkerModel;
+                        enterDrawCon.SourceModule = "";
+                        enterDrawCon.Parameter = "";
+                        enterDrawCon.Parameter = "";
+                        base.PublishMsg<ContainerToModuleEvent , EventDataContext>(enterDrawCon);
 
                         //日志
                         Logger.Add("标注面" , SubTypeEnum.AddSurface);
@@ -302,7 +302,7 @@ namespace DorriRo.Control.Marker
         /// In mode 1 a row click deletes the marker after a right check and confirmation; in mode 2
         /// it selects the marker's camera.
         /// </summary>
-        private void DataGridHandlerAsync(object obj)
+        private void DataGridHandler(object obj)
         {
             var targetResult = obj as ChannelMarker;
             if (targetResult != null)
@@ -315,12 +315,12 @@ namespace DorriRo.Control.Marker
                         return;
                     }
 
-                    var isClickCancel = DialogHelper.ShowFullScreenDialog("确定删除标签吗？" ,
+                    var isClickOk = DialogHelper.ShowFullScreenDialog("确定删除标签吗？" ,
                       DialogType.OKCancelMessageBox , SysStaticCache.WinVideoMarker , 300 , 200);
 
                     // ShowFullScreenDialog returns true for OK; any other result leaves the marker
                     // in place.
-                    if (!isClickCancel)
+                    if (!isClickOk)
                     {
                         return;
                     }
@@ -425,10 +425,10 @@ namespace DorriRo.Control.Marker
                     // With an empty list no dialog is shown and no event is published.
                     if (MarkerLst.Count > 0)
                     {
-                        var isClickCancel = DialogHelper.ShowFullScreenDialog("确定删除所有标签吗？" ,
+                        var isClickOk = DialogHelper.ShowFullScreenDialog("确定删除所有标签吗？" ,
                               DialogType.OKCancelMessageBox , SysStaticCache.WinVideoMarker , 300 , 200);
 
-                        if (!isClickCancel)
+                        if (!isClickOk)
                         {
                             return;
                         }
