@@ -174,9 +174,9 @@ namespace DorriRo.Control.FlowCover
             this.transitioning1.Content = new TextBlock() { Text = "0" };
 
             this.totalCapCount = 0;
-            foreach (FaceInfoView vehView in this.lstFaceView)
+            foreach (FaceInfoView faceView in this.lstFaceView)
             {
-                this.gridContainer.Children.Remove(vehView);
+                this.gridContainer.Children.Remove(faceView);
             }
             this.lstFaceView.Clear();
             this.countPanel.Visibility = Visibility.Collapsed;

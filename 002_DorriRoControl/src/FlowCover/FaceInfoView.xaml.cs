@@ -31,39 +31,38 @@ namespace DorriRo.Control.FlowCover
             // Each call moves the card one step further aside, and each step starts from where the
             // previous one ended.
             Storyboard storyboard = this.FindResource("flowStoryboard") as Storyboard;
-            // The children are ScaleX, ScaleY, X and Y in that order, so da1/da4 are the scales
-            // and da2/da3 the offsets.
-            DoubleAnimation da1 = storyboard.Children[0] as DoubleAnimation;
-            DoubleAnimation da4 = storyboard.Children[1] as DoubleAnimation;
-            DoubleAnimation da2 = storyboard.Children[2] as DoubleAnimation;
-            DoubleAnimation da3 = storyboard.Children[3] as DoubleAnimation;
+            // The children animate ScaleX, ScaleY, X and Y in that order.
+            DoubleAnimation scaleXAnimation = storyboard.Children[0] as DoubleAnimation;
+            DoubleAnimation scaleYAnimation = storyboard.Children[1] as DoubleAnimation;
+            DoubleAnimation translateXAnimation = storyboard.Children[2] as DoubleAnimation;
+            DoubleAnimation translateYAnimation = storyboard.Children[3] as DoubleAnimation;
 
             // The first step starts from full size and no offset.
             if (this.Index == 0)
             {
                 //缩放变换
-                da1.From = 1;
-                da4.From = 1;
-                da1.To = 0.7;
-                da4.To = 0.7;
-                da2.From = 0;
-                da3.From = 0;
-                da2.To = 170;
-                da3.To = 30;
+                scaleXAnimation.From = 1;
+                scaleYAnimation.From = 1;
+                scaleXAnimation.To = 0.7;
+                scaleYAnimation.To = 0.7;
+                translateXAnimation.From = 0;
+                translateYAnimation.From = 0;
+                translateXAnimation.To = 170;
+                translateYAnimation.To = 30;
             }
             else
             {
                 //缩放变换
-                da1.From = da1.To;
-                da4.From = da4.To;
-                da1.To = 0.7 - (this.Index / 10.0);
-                da4.To = 0.7 - (this.Index / 10.0);
+                scaleXAnimation.From = scaleXAnimation.To;
+                scaleYAnimation.From = scaleYAnimation.To;
+                scaleXAnimation.To = 0.7 - (this.Index / 10.0);
+                scaleYAnimation.To = 0.7 - (this.Index / 10.0);
                 // Starting from the previous target keeps the slide continuous. For example, at
                 // Index 1, X goes from 170 to 180 and Y from 30 to 33.
-                da2.From = da2.To;
-                da3.From = da3.To;
-                da2.To = 170 + (this.Index * 10);
-                da3.To = 30 + (this.Index * 3);
+                translateXAnimation.From = translateXAnimation.To;
+                translateYAnimation.From = translateYAnimation.To;
+                translateXAnimation.To = 170 + (this.Index * 10);
+                translateYAnimation.To = 30 + (this.Index * 3);
             }
             storyboard.Begin(this);
             // Incremented after starting, so the next call computes the following step.

@@ -160,9 +160,9 @@ namespace DorriRo.Control.FlowCover
             var rt3d = new RotateTransform3D(new AxisAngleRotation3D(new Vector3D(0, 1, 0), 0));
             tg.Children.Add(rt3d);
 
-            var jerkTranslate3d = new TranslateTransform3D(new Vector3D());
+            var tt3d = new TranslateTransform3D(new Vector3D());
 
-            tg.Children.Add(jerkTranslate3d);
+            tg.Children.Add(tt3d);
 
             var st3d = new ScaleTransform3D();
             tg.Children.Add(st3d);
@@ -220,14 +220,10 @@ namespace DorriRo.Control.FlowCover
                 var item = viewport3D.Children[i] as InteractiveVisual3D;
                 if (item != null)
                 {
-                    if (item.Visual is System.Windows.Controls.Border)
+                    if (item.Visual is System.Windows.Controls.Border border)
                     {
-                        var border = item.Visual as System.Windows.Controls.Border;
-                        if (border != null)
-                        {
-                            // The Tag records the item's current layout position.
-                            border.Tag = index;
-                        }
+                        // The Tag records the item's current layout position.
+                        border.Tag = index;
                     }
                     double angle = 0;
                     double offsetX = 0;

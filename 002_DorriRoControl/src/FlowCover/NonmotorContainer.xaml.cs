@@ -55,15 +55,15 @@ namespace DorriRo.Control.FlowCover
             });
         }
 
-        public void AddData(NonmotorInfoViemModel vehicle)
+        public void AddData(NonmotorInfoViemModel nonmotor)
         {
             // Existing cards move before the new card is added, so the new card itself is not
             // moved on arrival.
-            foreach (NonmotorInfoView vehView in this.lstView)
+            foreach (NonmotorInfoView item in this.lstView)
             {
-                vehView.MoveTransform();
+                item.MoveTransform();
             }
-            NonmotorInfoView vehicleView = new NonmotorInfoView()
+            NonmotorInfoView nonmotorView = new NonmotorInfoView()
             {
                 Width = 120,
                 Height = 152,
@@ -71,11 +71,11 @@ namespace DorriRo.Control.FlowCover
                 HorizontalAlignment = HorizontalAlignment.Center,
                 VerticalAlignment = VerticalAlignment.Top,
                 FontSize = 9,
-                DataContext = vehicle
+                DataContext = nonmotor
             };
 
-            this.gridContainer.Children.Add(vehicleView);
-            this.lstView.Add(vehicleView);
+            this.gridContainer.Children.Add(nonmotorView);
+            this.lstView.Add(nonmotorView);
 
             // When a fourth card is listed, the oldest goes to RemoveAnimation and leaves the
             // list, so three remain.
@@ -168,9 +168,9 @@ namespace DorriRo.Control.FlowCover
             this.transitioning1.Tag = "0";
             this.transitioning1.Content = new TextBlock() { Text = "0" };
             this.totalCount = 0;
-            foreach (NonmotorInfoView vehView in this.lstView)
+            foreach (NonmotorInfoView item in this.lstView)
             {
-                this.gridContainer.Children.Remove(vehView);
+                this.gridContainer.Children.Remove(item);
             }
             this.lstView.Clear();
             this.countPanel.Visibility = Visibility.Collapsed;

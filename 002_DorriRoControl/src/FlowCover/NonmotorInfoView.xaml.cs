@@ -24,7 +24,7 @@ namespace DorriRo.Control.FlowCover
             InitializeComponent();
         }
 
-        private void UcVehicleInfo_Loaded(object sender, RoutedEventArgs e)
+        private void UcNonmotorInfo_Loaded(object sender, RoutedEventArgs e)
         {
             AddAnimation();
         }
@@ -62,14 +62,14 @@ namespace DorriRo.Control.FlowCover
             sb.Begin(this);
         }
 
-        private void UcVehicleInfo_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        private void UcNonmotorInfo_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            var code = new EventDataContext();
-            code.Code = MsgType.ShowNonmotorPictureDetail;
+            var eventArg = new EventDataContext();
+            eventArg.Code = MsgType.ShowNonmotorPictureDetail;
             // This is null when DataContext is not a NonmotorInfoViemModel.
-            code.ParameterData = (DataContext as NonmotorInfoViemModel);
-            code.SourceModule = "RecordModule";
-            Model.Sys.SysStaticCache.EventAggregator.GetEvent<RecordEvent>().Publish(code);
+            eventArg.ParameterData = (DataContext as NonmotorInfoViemModel);
+            eventArg.SourceModule = "RecordModule";
+            Model.Sys.SysStaticCache.EventAggregator.GetEvent<RecordEvent>().Publish(eventArg);
         }
     }
 }

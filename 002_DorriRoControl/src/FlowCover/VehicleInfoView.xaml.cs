@@ -64,12 +64,12 @@ namespace DorriRo.Control.FlowCover
 
         private void UcVehicleInfo_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            var code = new EventDataContext();
-            code.Code = MsgType.ShowVehiclePictureDetail;
+            var eventArg = new EventDataContext();
+            eventArg.Code = MsgType.ShowVehiclePictureDetail;
             // This is null when DataContext is not a VehicleInfoViewModel.
-            code.ParameterData = (DataContext as VehicleInfoViewModel);
-            code.SourceModule = "RecordModule";
-            Model.Sys.SysStaticCache.EventAggregator.GetEvent<RecordEvent>().Publish(code);
+            eventArg.ParameterData = (DataContext as VehicleInfoViewModel);
+            eventArg.SourceModule = "RecordModule";
+            Model.Sys.SysStaticCache.EventAggregator.GetEvent<RecordEvent>().Publish(eventArg);
         }
     }
 }
