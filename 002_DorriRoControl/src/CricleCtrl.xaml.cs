@@ -31,9 +31,8 @@ namespace DorriRo.Control
 
         private static void AnglePropertyChangedCallback(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
-            if (sender != null && sender is CricleCtrl)
+            if (sender is CricleCtrl ctrl)
             {
-                var ctrl = sender as CricleCtrl;
                 // Raised on every change, whether from dragging, a number button or code.
                 ctrl.RaiseAngleChanged((double)e.NewValue, (double)e.OldValue);
             }
@@ -72,17 +71,17 @@ namespace DorriRo.Control
             if (e.LeftButton == MouseButtonState.Pressed)
             {
                 // (85, 85) is the centre of the 170 × 170 canvas. Atan2 gives -180 to 180 degrees.
-                double Angle = CalAngle(new Point(85, 85), e.GetPosition(PART_Canvas));
+                double angle = CalAngle(new Point(85, 85), e.GetPosition(PART_Canvas));
 
-                if (Angle < 0)
+                if (angle < 0)
                 {
                     // Moves the range to 0–360, e.g. -90 (straight up) becomes 270.
-                    Angle += 360;
+                    angle += 360;
                 }
                 // Snaps down to a multiple of 6, e.g. 47.3 becomes 42, so only 60 positions are
                 // possible.
-                Angle = Angle - Angle % 6;
-                this.Angle = Angle  ;
+                angle = angle - angle % 6;
+                this.Angle = angle;
             }
             // Marks every move handled, even without the button pressed.
             e.Handled = true;

@@ -186,9 +186,9 @@ namespace DorriRo.Control
                 for (int i = 0; i < VisualTreeHelper.GetChildrenCount(parentObj); i++)
                 {
                     DependencyObject childObj = VisualTreeHelper.GetChild(parentObj, i);
-                    if (childObj != null && childObj is T)
+                    if (childObj is T child)
                     {
-                        result = childObj as T;
+                        result = child;
                         break;
                     }
                     else

@@ -164,15 +164,15 @@ namespace DorriRo.Control
             {
                 this.Dispatcher.Invoke(() =>
                 {
-                    ThicknessAnimation ani1 = new ThicknessAnimation();
-                    ani1.RepeatBehavior = RepeatBehavior.Forever;
+                    ThicknessAnimation ani = new ThicknessAnimation();
+                    ani.RepeatBehavior = RepeatBehavior.Forever;
                     // Top margin centres the text in the 45-high notice, e.g. height 19 gives 13.
-                    ani1.From = new Thickness(180, (45 - size.Height) / 2, 0, 0);
-                    ani1.To = new Thickness(-size.Width, (45 - size.Height) / 2, 0, 0);
-                    ani1.Duration = new Duration(new TimeSpan(0, 0, 5));
-                    Storyboard.SetTarget(ani1, AlarmText);
-                    Storyboard.SetTargetProperty(ani1, new PropertyPath(MarginProperty));
-                    stb.Children.Add(ani1);
+                    ani.From = new Thickness(180, (45 - size.Height) / 2, 0, 0);
+                    ani.To = new Thickness(-size.Width, (45 - size.Height) / 2, 0, 0);
+                    ani.Duration = new Duration(new TimeSpan(0, 0, 5));
+                    Storyboard.SetTarget(ani, AlarmText);
+                    Storyboard.SetTargetProperty(ani, new PropertyPath(MarginProperty));
+                    stb.Children.Add(ani);
                     stb.Begin(AlarmText);
                 });
             }

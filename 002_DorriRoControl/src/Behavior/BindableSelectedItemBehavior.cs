@@ -16,7 +16,7 @@ namespace DorriRo.Control.Behavior
 
         public object SelectedItem
         {
-            get { return (object)GetValue(SelectedItemProperty); }
+            get { return GetValue(SelectedItemProperty); }
             set { base.SetValue(SelectedItemProperty, value); }
         }
 

@@ -72,9 +72,8 @@ namespace DorriRo.Control.Speech
 
         private void ButtonClickExecute(object target)
         {
-            if (target is CommandDataContext)
+            if (target is CommandDataContext context)
             {
-                var context = target as CommandDataContext;
                 // Assumes Parameter is non-null; only the value "Speech" toggles state.
                 var paraData = (context.Parameter).ToString();
 

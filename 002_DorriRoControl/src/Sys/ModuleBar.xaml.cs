@@ -57,9 +57,9 @@ namespace DorriRo.Control.Sys
             // button nested deeper never gets highlighted.
             foreach (object obj in moduleBarContainer.Children)
             {
-                if (obj is ImageButton)
+                if (obj is ImageButton btn)
                 {
-                    lstModule.Add(obj as ImageButton);
+                    lstModule.Add(btn);
                 }
             }
         }

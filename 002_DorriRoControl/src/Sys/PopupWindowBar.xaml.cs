@@ -347,9 +347,9 @@ namespace DorriRo.Control.Sys
             // Only one screen target is highlighted at a time. Entering one resets all the others.
             foreach (object item in screenContainer.Children)
             {
-                if (item is Grid && grid != item)
+                if (item is Grid otherGrid && grid != otherGrid)
                 {
-                    SetScreenBrush(item as Grid, false);
+                    SetScreenBrush(otherGrid, false);
                 }
             }
         }

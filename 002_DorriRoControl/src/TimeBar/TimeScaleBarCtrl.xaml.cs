@@ -270,13 +270,13 @@ namespace DorriRo.Control.TimeBar
             }
             else
             {
-                // totalmin is negative whenever EndScale is after StartScale, so moveX is negative
-                // and subtracting it moves forward in time. Example: a one-hour span over a
-                // 600-pixel grid, with the pointer at X=310, gives 300 px, which is 30 minutes
+                // totalMilliseconds is negative whenever EndScale is after StartScale, so moveX is
+                // negative and subtracting it moves forward in time. Example: a one-hour span over
+                // a 600-pixel grid, with the pointer at X=310, gives 300 px, which is 30 minutes
                 // after StartScale.
-                var totalmin = (StartScale - EndScale).TotalMilliseconds;
+                var totalMilliseconds = (StartScale - EndScale).TotalMilliseconds;
 
-                var moveX = totalmin / gridItemList.ActualWidth * (point.X - 10);
+                var moveX = totalMilliseconds / gridItemList.ActualWidth * (point.X - 10);
                 textBlockMove.Text = (StartScale + TimeSpan.FromMilliseconds(-moveX)).ToString("yyyy-MM-dd HH:mm:ss");
                 if (point.X + textBlockMove.ActualWidth > gridItemList.ActualWidth)
                 {
@@ -304,9 +304,9 @@ namespace DorriRo.Control.TimeBar
             // avoid skipping the next Border. This clears both the selection and the download bar.
             for (int i = 0; i < gridItemList.Children.Count; i++)
             {
-                if (gridItemList.Children[i] is Border)
+                if (gridItemList.Children[i] is Border border)
                 {
-                    gridItemList.Children.Remove(gridItemList.Children[i] as Border);
+                    gridItemList.Children.Remove(border);
                     i--;
                 }
             }
@@ -335,12 +335,12 @@ namespace DorriRo.Control.TimeBar
             {
                 left = selectBorder.Margin.Left;
                 var right = selectBorder.Margin.Left + selectBorder.Width;
-                var totalmin = (StartScale - EndScale).TotalMilliseconds;
+                var totalMilliseconds = (StartScale - EndScale).TotalMilliseconds;
                 // The left and right edges are turned into times using the same pixel-to-time
                 // mapping as the hover readout.
-                var moveX = totalmin / gridItemList.ActualWidth * left;
+                var moveX = totalMilliseconds / gridItemList.ActualWidth * left;
                 startTime = StartScale + TimeSpan.FromMilliseconds(-moveX);
-                moveX = totalmin / gridItemList.ActualWidth * right;
+                moveX = totalMilliseconds / gridItemList.ActualWidth * right;
                 endTime = StartScale + TimeSpan.FromMilliseconds(-moveX);
             }
             else

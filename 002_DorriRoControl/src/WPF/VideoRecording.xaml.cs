@@ -23,7 +23,7 @@ namespace DorriRo.Control.WPF
 
             // Each character gets its own TextEffect. Effect j must sit at index j, because the
             // animation path below addresses TextEffects[j].
-            for (int i = 0, j = 0; j < _text.Text.Length; j += 1)
+            for (int j = 0; j < _text.Text.Length; j += 1)
             {
                 TextEffect textEffect = new TextEffect();
 #pragma warning disable CS0619
@@ -36,19 +36,19 @@ namespace DorriRo.Control.WPF
                 // Moves one character 8 units along Y and back over 1 s each way, forever. Each
                 // character starts 250 ms after the previous one, so four characters start at 0,
                 // 250, 500 and 750 ms and the text ripples.
-                DoubleAnimation tyab = new DoubleAnimation();
-                tyab.To = 8;
-                tyab.AccelerationRatio = .2;
-                tyab.DecelerationRatio = .2;
-                tyab.RepeatBehavior = RepeatBehavior.Forever;
-                tyab.AutoReverse = true;
-                tyab.Duration = TimeSpan.FromSeconds(1);
-                tyab.BeginTime = TimeSpan.FromMilliseconds(250 * j);
+                DoubleAnimation animation = new DoubleAnimation();
+                animation.To = 8;
+                animation.AccelerationRatio = .2;
+                animation.DecelerationRatio = .2;
+                animation.RepeatBehavior = RepeatBehavior.Forever;
+                animation.AutoReverse = true;
+                animation.Duration = TimeSpan.FromSeconds(1);
+                animation.BeginTime = TimeSpan.FromMilliseconds(250 * j);
 
-                Storyboard.SetTargetProperty(tyab, new PropertyPath($"TextEffects[{j}].Transform.Y"));
-                Storyboard.SetTargetName(tyab, _text.Name);
+                Storyboard.SetTargetProperty(animation, new PropertyPath($"TextEffects[{j}].Transform.Y"));
+                Storyboard.SetTargetName(animation, _text.Name);
 
-                storyboard.Children.Add(tyab);
+                storyboard.Children.Add(animation);
             }
 
             // Target names resolve in this control's name scope, so _text must keep its x:Name.

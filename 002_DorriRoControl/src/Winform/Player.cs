@@ -28,8 +28,8 @@ namespace DorriRo.Control.Winform
             InitializeComponent();
             // Needs a running WPF Application that holds a BlackBrush resource; FindResource
             // throws if the key is missing.
-            object b = System.Windows.Application.Current.FindResource("BlackBrush");
-            this.plPlayer.BackColor = ConvertToColor(b.ToString());
+            object brush = System.Windows.Application.Current.FindResource("BlackBrush");
+            this.plPlayer.BackColor = ConvertToColor(brush.ToString());
         }
 
         /// <summary>
@@ -53,14 +53,12 @@ namespace DorriRo.Control.Winform
         private Color ConvertToColor(string color)
         {
             // Expects text like "#AARRGGBB", as a WPF Color or SolidColorBrush gives from
-            // ToString. Text shorter than nine characters makes Substring throw. FromArgb takes
-            // alpha first, so the pairs go in as alpha, red, green, blue, whatever the local names
-            // say.
-            int redColor = Convert.ToInt32(color.Substring(1, 2), 16);
-            int greenColor = Convert.ToInt32(color.Substring(3, 2), 16);
-            int blueColor = Convert.ToInt32(color.Substring(5, 2), 16);
-            int alphaColor = Convert.ToInt32(color.Substring(7, 2), 16);
-            return Color.FromArgb(redColor, greenColor, blueColor, alphaColor);
+            // ToString. Text shorter than nine characters makes Substring throw.
+            int alphaColor = Convert.ToInt32(color.Substring(1, 2), 16);
+            int redColor = Convert.ToInt32(color.Substring(3, 2), 16);
+            int greenColor = Convert.ToInt32(color.Substring(5, 2), 16);
+            int blueColor = Convert.ToInt32(color.Substring(7, 2), 16);
+            return Color.FromArgb(alphaColor, redColor, greenColor, blueColor);
         }
 
         /// <summary>
