@@ -266,10 +266,9 @@ namespace DorriRo.Control.ChanTree
 
         #region [ListView事件]
         /// <summary>
-        /// Wired to PreviewMouseLeftButtonUp despite its name, so a click toggles expansion on
-        /// release.
+        /// A click toggles expansion on release.
         /// </summary>
-        private void TvChanTree_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void TvChanTree_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             // A click on the expander toggle is left to the toggle, otherwise the item would flip
             // twice.

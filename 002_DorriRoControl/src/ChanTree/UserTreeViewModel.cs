@@ -48,10 +48,10 @@ namespace DorriRo.Control.ChanTree
 
         public UserTreeViewModel()
         {
-            CheckedCommand = new Prism.Commands.DelegateCommand<object>(ExecuteAsync, i => true);
-            SearchCommand = new Prism.Commands.DelegateCommand<object>(ExecuteSearchAsync, i => true);
+            CheckedCommand = new Prism.Commands.DelegateCommand<object>(Execute, i => true);
+            SearchCommand = new Prism.Commands.DelegateCommand<object>(ExecuteSearch, i => true);
         }
-        private void ExecuteSearchAsync(object param)
+        private void ExecuteSearch(object param)
         {
             CommandDataContext context = null;
             if (param != null)
@@ -172,7 +172,7 @@ namespace DorriRo.Control.ChanTree
         /// its children; in single-check mode the previous checked item is unchecked via reflection
         /// on its IsChecked property.
         /// </summary>
-        private void ExecuteAsync(object arg)
+        private void Execute(object arg)
         {
             RoutedEventArgs routedEventArgs = arg as RoutedEventArgs;
             if (arg != null)

@@ -46,7 +46,7 @@ namespace DorriRo.Control.WPF
 
         public VideoRecordingViewModel()
         {
-            ButtonCommand = new DelegateCommand<object>(ButtonExecuteAsync, arg => true);
+            ButtonCommand = new DelegateCommand<object>(ButtonExecute, arg => true);
             timer = new DispatcherTimer();
             timer.Interval = TimeSpan.FromSeconds(1);
             timer.Tick += Timer_Tick;
@@ -99,7 +99,7 @@ namespace DorriRo.Control.WPF
             th?.Join();
         }
 
-        private void ButtonExecuteAsync(object obj)
+        private void ButtonExecute(object obj)
         {
             // Only resets the display and asks the video module to stop. IsRunning is left
             // unchanged here.
